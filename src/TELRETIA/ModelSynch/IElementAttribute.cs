@@ -1,0 +1,7 @@
+namespace TELRETIA.ModelSynch
+{
+    /// <summary>
+    /// Any attribute that can describe itself as text.
+    /// </summary>
+    public interface IElementAttribute { string ToText(); };
+}

@@ -1,0 +1,16 @@
+namespace Uv3KvfCcXDQ58gh2mj
+{
+   /// <summary>
+   /// Result of comparing a pair of model elements.
+   /// </summary>
+   internal enum ComparisonState
+   {
+      None,
+      Equal,
+      Different,
+      Added,
+      Removed,
+      Modified,
+      Moved
+   }
+}
