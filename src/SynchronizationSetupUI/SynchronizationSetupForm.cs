@@ -12,7 +12,7 @@ namespace SynchronizationSetupUI
    internal class SynchronizationSetupForm : Form
    {
       #region Members
-      private akHi7WA9yWArraQZ2B.SynchronizationSettings synchronizationSettings;
+      private REX.ModelSynch.SynchronizationSetup synchronizationSettings;
       private GroupBox groupSynchMode;
       private RadioButton radioSendModelTo;
       private RadioButton radioUpdateFrom;
@@ -29,7 +29,7 @@ namespace SynchronizationSetupUI
       /// <summary>
       /// Constructor: SynchronizationSetupForm
       /// </summary>
-      public SynchronizationSetupForm(akHi7WA9yWArraQZ2B.SynchronizationSettings synsetup)
+      public SynchronizationSetupForm(REX.ModelSynch.SynchronizationSetup synsetup)
       {
          // The settings are kept by reference, so OnButtonOK changes the caller's object directly
          // rather than a copy.
@@ -47,15 +47,15 @@ namespace SynchronizationSetupUI
       private void UpdateDisplay()
       {
          // If the mode is neither eSendTo nor eUpdateFrom, both radio buttons start unchecked.
-         radioSendModelTo.Checked = (synchronizationSettings.xAZsKeMan == REX.ModelSynch.EnumSynchronizationMode.eSendTo) ? true : false;
-         radioUpdateFrom.Checked = (synchronizationSettings.xAZsKeMan == REX.ModelSynch.EnumSynchronizationMode.eUpdateFrom) ? true : false;
+         radioSendModelTo.Checked = (synchronizationSettings.SynchMode == REX.ModelSynch.EnumSynchronizationMode.eSendTo) ? true : false;
+         radioUpdateFrom.Checked = (synchronizationSettings.SynchMode == REX.ModelSynch.EnumSynchronizationMode.eUpdateFrom) ? true : false;
 
          // Button captions come from the settings object, not from the form resources, so they
          // replace any text set by ApplyResources.
-         radioSendModelTo.Text = synchronizationSettings.rfAPd1UL4.FcEobQ0Yx.ufSqo9N5U();
-         radioUpdateFrom.Text = synchronizationSettings.rfAPd1UL4.FcEobQ0Yx.uUlB9CVJ5();
+         radioSendModelTo.Text = synchronizationSettings.SynManagerRef.ModuleMngr.GetText_SendTo();
+         radioUpdateFrom.Text = synchronizationSettings.SynManagerRef.ModuleMngr.GetText_UpdateFrom();
 
-         cbUseFile.Text = synchronizationSettings.rfAPd1UL4.FcEobQ0Yx.INGtXXshr();
+         cbUseFile.Text = synchronizationSettings.SynManagerRef.ModuleMngr.GetText_UseFile();
       }
       #endregion
 
@@ -72,14 +72,14 @@ namespace SynchronizationSetupUI
 
          // If neither radio button is checked, the stored mode is left as it was.
          if (radioSendModelTo.Checked)
-            synchronizationSettings.xAZsKeMan = REX.ModelSynch.EnumSynchronizationMode.eSendTo;
+            synchronizationSettings.SynchMode = REX.ModelSynch.EnumSynchronizationMode.eSendTo;
          else if (radioUpdateFrom.Checked)
-            synchronizationSettings.xAZsKeMan = REX.ModelSynch.EnumSynchronizationMode.eUpdateFrom;
+            synchronizationSettings.SynchMode = REX.ModelSynch.EnumSynchronizationMode.eUpdateFrom;
 
          if (cbUseFile.Checked)
-            synchronizationSettings.DXV1Nr8un = true;
+            synchronizationSettings.bUseFile = true;
          else
-            synchronizationSettings.DXV1Nr8un = false;
+            synchronizationSettings.bUseFile = false;
       }
       #endregion
 
@@ -102,7 +102,7 @@ namespace SynchronizationSetupUI
       /// </summary>
       private void OnLoadForm(object sender, EventArgs e)
       {
-         this.Icon = synchronizationSettings.rfAPd1UL4.Icon;
+         this.Icon = synchronizationSettings.SynManagerRef.Icon;
          UpdateDisplay();
       }
       #endregion
@@ -123,8 +123,8 @@ namespace SynchronizationSetupUI
       private void OnLinkHelp(object sender, LinkLabelLinkClickedEventArgs e)
       {
          // Help and About do nothing when no handler object is present.
-         if (synchronizationSettings.rfAPd1UL4.foWM6v9m1 != null)
-            synchronizationSettings.rfAPd1UL4.foWM6v9m1.OnHelp();
+         if (synchronizationSettings.SynManagerRef.ExtensionProxy != null)
+            synchronizationSettings.SynManagerRef.ExtensionProxy.OnHelp();
       }
       #endregion
 
@@ -134,8 +134,8 @@ namespace SynchronizationSetupUI
       /// </summary>
       private void OnLinkAbout(object sender, LinkLabelLinkClickedEventArgs e)
       {
-         if (synchronizationSettings.rfAPd1UL4.foWM6v9m1 != null)
-            synchronizationSettings.rfAPd1UL4.foWM6v9m1.OnAbout();
+         if (synchronizationSettings.SynManagerRef.ExtensionProxy != null)
+            synchronizationSettings.SynManagerRef.ExtensionProxy.OnAbout();
       }
       #endregion
 

@@ -1,5 +1,4 @@
 using System;
-using REX.Framework;
 
 namespace REX.ModelSynch
 {

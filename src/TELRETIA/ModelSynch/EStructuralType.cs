@@ -1,4 +1,4 @@
-namespace TELRETIA.ModelSynch
+namespace REX.ModelSynch
 {
     /// <summary>
     /// Brace is the kind RefBrace passes to its base.

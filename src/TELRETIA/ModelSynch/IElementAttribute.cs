@@ -1,4 +1,4 @@
-namespace TELRETIA.ModelSynch
+namespace REX.ModelSynch
 {
     /// <summary>
     /// Any attribute that can describe itself as text.

@@ -1,4 +1,4 @@
-namespace TELRETIA.ModelSynch
+namespace REX.ModelSynch
 {
     public interface IModelElement
     {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace TELRETIA.ModelSynch
+namespace REX.ModelSynch
 {
     /// <summary>
     /// Explicit values mark the base application as 0 and the target as 1.
@@ -29,7 +29,7 @@ namespace TELRETIA.ModelSynch
         /// <returns>Revit context</returns>
         /// <remarks>Returned value in fact may be any type of object. Receiving party, for
         /// example synchronization module, should know what to do with.</remarks>
-        object GetTelretiaContext();
+        object GetRexContext();
 
         /// <summary>Getting open documents.</summary>
         /// <returns>List of open documents paths. If there are no open documents, the list is empty.</returns>
@@ -48,6 +48,11 @@ namespace TELRETIA.ModelSynch
         void SetStage(EnumProgressStage stage);
         void Show();
         void Hide();
+    }
+
+    /// <summary> Synchronization link that a synchronization module loads and saves; SynLink implements it. </summary>
+    public interface ISynchronizationLink
+    {
     }
 
     ///<summary>

@@ -1,4 +1,4 @@
-namespace TELRETIA.ModelSynch
+namespace REX.ModelSynch
 {
     /// <summary>
     /// Flags choosing which attribute kinds take part in a comparison; every kind is compared

@@ -1,6 +1,6 @@
 using System.Linq;
 
-namespace TELRETIA.ModelSynch
+namespace REX.ModelSynch
 {
     ///<summary> Application types for Revit synchronization.</summary> 
     public enum EnumSynchAppType

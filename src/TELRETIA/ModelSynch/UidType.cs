@@ -1,8 +1,8 @@
 using System;
-using TELRETIA;
-using TELRETIA.ModelSynch;
+using REX;
+using REX.ModelSynch;
 
-namespace TELRETIA.ModelSynch
+namespace REX.ModelSynch
 {
 	/// <summary> Type of element unique identification. </summary>
 	public enum UidType

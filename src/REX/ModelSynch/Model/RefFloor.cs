@@ -107,7 +107,7 @@ namespace REX.ModelSynch.Model
             // slope never add a difference.
             base.Compare(PO, ref DiffList);
 
-            return (DiffList.Count == 0 ? EnumCompareResult.eCmpResSame : EnumCompareResult.eCmpResDifferent);
+            return (DiffList.Count == 0 ? EnumCompareResult.eCmpResEqual : EnumCompareResult.eCmpResDifferent);
         }
 
         /// <summary>

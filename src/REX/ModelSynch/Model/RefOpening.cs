@@ -89,7 +89,7 @@ namespace REX.ModelSynch.Model
             // A non-opening becomes null here and is handed to the base Compare without the null
             // check the wall and floor do.
             base.Compare(PO, ref DiffList);
-            return (DiffList.Count == 0 ? EnumCompareResult.eCmpResSame : EnumCompareResult.eCmpResDifferent);
+            return (DiffList.Count == 0 ? EnumCompareResult.eCmpResEqual : EnumCompareResult.eCmpResDifferent);
         }
 
     }

@@ -112,7 +112,7 @@ namespace REX.ModelSynch.Model
                 this.unconnectedHeight != PO.unconnectedHeight)
                 DiffList.Add(EnumDiff.eDiffGeometry);
 
-            return (DiffList.Count == 0 ? EnumCompareResult.eCmpResSame : EnumCompareResult.eCmpResDifferent);
+            return (DiffList.Count == 0 ? EnumCompareResult.eCmpResEqual : EnumCompareResult.eCmpResDifferent);
         }
 
         public override List<DataLevel> GetLevelData()

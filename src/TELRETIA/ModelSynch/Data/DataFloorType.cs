@@ -5,7 +5,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 using System.Windows.Forms;
 
-namespace TELRETIA.ModelSynch.Data
+namespace REX.ModelSynch.Data
 {
     /// <summary>
     /// Floor type reference data; serialized with a version tag so the stream layout can change

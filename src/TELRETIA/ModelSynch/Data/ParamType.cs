@@ -1,7 +1,7 @@
 using System;
-using Autodesk.TELRETIA.Framework;
+using Autodesk.REX.Framework;
 
-namespace TELRETIA.ModelSynch.Data
+namespace REX.ModelSynch.Data
 {
     [Serializable]
     public enum ParamType

@@ -5,7 +5,7 @@ using System.Runtime.Serialization;
 using System.Windows.Forms;
 
 
-namespace TELRETIA.ModelSynch.Model
+namespace REX.ModelSynch.Model
 {
     /// <summary>
     /// Brace reference element; levels and location are deep copied by the clone and written under
