@@ -149,6 +149,7 @@ namespace REX.ModelSynch.Resources.Dialogs
 
         public ProfileSubstForm()
         {
+            InitializeComponent();
         }
     }
 
