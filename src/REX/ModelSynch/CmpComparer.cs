@@ -376,7 +376,7 @@ namespace REX.ModelSynch
                         if (pair.ElemRef1 == null) pair.ElemRef1 = 
                             SynchronizerRef.BaseRefModel.CloneModelLevel(pair.ElemRef2);
                         else pair.ElemRef1 =
-                            SynchronizerRef.TargetRefModel.CopyModelLevel(pair.ElemRef2,pair.ElemRef1);
+                            SynchronizerRef.BaseRefModel.CopyModelLevel(pair.ElemRef2,pair.ElemRef1);
                     }
                 }
             }
@@ -420,7 +420,7 @@ namespace REX.ModelSynch
                         if (pair.ElemRef1 == null) pair.ElemRef1 = 
                             SynchronizerRef.BaseRefModel.CloneModelOpening(pair.ElemRef2);
                         else pair.ElemRef1 =
-                            SynchronizerRef.TargetRefModel.CopyModelOpening(pair.ElemRef2, pair.ElemRef1);
+                            SynchronizerRef.BaseRefModel.CopyModelOpening(pair.ElemRef2, pair.ElemRef1);
                     }
                 }
             }
@@ -686,14 +686,27 @@ namespace REX.ModelSynch
 
         /// <summary>
         /// The array is cleared and refilled with the links that exist after synchronization.
-        /// Openings and groups are not recorded, so only level and element links survive to the
-        /// next comparison.
+        /// Groups are not recorded, so only level, opening and element links survive to the next
+        /// comparison.
         /// </summary>
         internal void GetSynchronizationResult(ref SynchronizationArray sarray)
         {
             sarray.Clear();
             GetSynchronizationLevelsArray(ref sarray);
+            GetSynchronizationOpeningsArray(ref sarray);
             GetSynchronizationElemsArray(ref sarray);
+        }
+
+        private void GetSynchronizationOpeningsArray(ref SynchronizationArray sarray)
+        {
+            // Openings are linked as they stand, so that the next comparison pairs them again
+            // instead of creating them once more.
+            foreach (CmpItemPair pair in OpeningPairList)
+            {
+                if (pair.ElemRef1 != null && pair.ElemRef2 != null &&
+                    pair.ElemRef1.GetUniqueId() != null && pair.ElemRef2.GetUniqueId() != null)
+                    sarray.Openings.Add(new SynchronizationArrayRecord(pair.ElemRef1.GetUniqueId(), pair.ElemRef2.GetUniqueId()));
+            }
         }
 
         private void GetSynchronizationLevelsArray(ref SynchronizationArray sarray)
@@ -717,14 +730,14 @@ namespace REX.ModelSynch
                 }
                 else if (pair.State == EnumChangeState.eChStSynchRight)
                 {
-                    if (pair.ElemRef1.UpdateSucceded())
+                    if (pair.ElemRef2.UpdateSucceded())
                     {
                         pair.State = EnumChangeState.eChStEqual;
                     }
                     else
                     {
-                        if (pair.ElemRef1.CreationFailed) pair.ElemRef1 = null;
-                        pair.State = EnumChangeState.eChStErrorLeft;
+                        if (pair.ElemRef2.CreationFailed) pair.ElemRef2 = null;
+                        pair.State = EnumChangeState.eChStErrorRight;
                     }
                 }
 

@@ -261,7 +261,7 @@ namespace REX.ModelSynch
         /// </summary>
         public override bool IsNull()
         {
-            return true;
+            return string.IsNullOrEmpty(RvtUid);
         }
 
 

@@ -50,6 +50,7 @@ namespace REX.ModelSynch.Model
 			// cannot be read even though the version is not used.
 			int ver = (int)info.GetValue("Group.ver", typeof(Int32));
 			GroupName = (string)info.GetValue("groupname", typeof(string));
+			elementsArr = (List<RefElementBase>)info.GetValue("elements", typeof(List<RefElementBase>));
 		}
 
 		/************************************************/
@@ -62,6 +63,7 @@ namespace REX.ModelSynch.Model
 			// written. The keys must match the ones read in the serialization constructor.
 			info.AddValue("Group.ver", CurrentVersion);
 			info.AddValue("groupname", GroupName);
+			info.AddValue("elements", elementsArr);
 		}
 
 		//*******************************************************************
