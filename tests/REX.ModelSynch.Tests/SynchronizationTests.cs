@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
-using Autodesk.REX.Framework;
 using REX.ModelSynch.Model;
 using Xunit;
 
