@@ -1,4 +1,7 @@
+using System.Collections.Generic;
+using REX.ModelSynch.Data;
 using REX.ModelSynch.Model;
+using REX.Common.Geometry;
 using Xunit;
 
 namespace REX.ModelSynch.Tests
@@ -59,6 +62,66 @@ namespace REX.ModelSynch.Tests
             manager.Synchronizer.Comparer.GetSynchronizationResult(ref result);
 
             Assert.Empty(result.Levels);
+        }
+
+        [Fact]
+        public void ComparisonsSeeIntegerConstraintsOpeningShapesAndFoundations()
+        {
+            var diffs = new List<EnumDiff>();
+            var wall = new RefWall();
+            wall.topConstraint.SetParameter(2);
+            var otherWall = new RefWall();
+            otherWall.topConstraint.SetParameter(2);
+            Assert.Equal(EnumCompareResult.eCmpResEqual, wall.Compare(otherWall, ref diffs));
+            otherWall.topConstraint.SetParameter(3);
+            Assert.Equal(EnumCompareResult.eCmpResDifferent, wall.Compare(otherWall, ref diffs));
+            Assert.Equal(EnumDiff.eDiffLevels, Assert.Single(diffs));
+
+            diffs.Clear();
+            Assert.Equal(EnumCompareResult.eCmpResDifferent, new RefLevel().Compare(wall, ref diffs));
+            Assert.Equal(EnumCompareResult.eCmpResDifferent, new DataFloorType { IsFundation = true }.Compare(new DataFloorType()));
+
+            RefOpening opening = Opening(2.0);
+            RefOpening otherOpening = Opening(2.0);
+            Assert.Equal(EnumCompareResult.eCmpResEqual, opening.Compare(otherOpening, ref diffs));
+            Assert.Equal(2.0, opening.curveArray.GetSegment(0).FirstPoint.z);
+            otherOpening.UnconnectedHeight = 3.0;
+            Assert.Equal(EnumCompareResult.eCmpResDifferent, opening.Compare(otherOpening, ref diffs));
+            Assert.Equal(EnumDiff.eDiffGeometry, Assert.Single(diffs));
+        }
+
+        private static RefOpening Opening(double z)
+        {
+            var opening = new RefOpening { UnconnectedHeight = 2.0 };
+            var line = new SynLine();
+            line.FirstPoint = new REXxyz(0, 0, z);
+            line.LastPoint = new REXxyz(1, 0, z);
+            opening.curveArray.AddSegment(line);
+            return opening;
+        }
+
+        [Fact]
+        public void ClonesKeepTheIdAndOwnTheirData()
+        {
+            RefLevel level = SampleModels.NewLevel(UidType.eUidRevit, "r1", 3.0);
+            var levelClone = (RefLevel)level.MakeClone();
+            levelClone.m_elevation = 4.0;
+            Assert.Equal(3.0, level.m_elevation);
+            Assert.True(levelClone.UnId.IsEqual(level.UnId));
+
+            RefOpening opening = Opening(0.0);
+            opening.UnId = new RvtUniqueId("r5");
+            var openingClone = (RefOpening)opening.MakeClone();
+            openingClone.curveArray.AddSegment(new SynLine());
+            openingClone.rectangle[0].x = 1.0;
+            openingClone.BaseConstraint.Offset = 1.0;
+            Assert.Equal(1, opening.curveArray.Size());
+            Assert.Equal(0.0, opening.rectangle[0].x);
+            Assert.Equal(0.0, opening.BaseConstraint.Offset);
+            Assert.True(openingClone.UnId.IsEqual(opening.UnId));
+
+            var group = new RefGroup { UnId = new RvtUniqueId("r8") };
+            Assert.True(((RefGroup)group.MakeClone()).UnId.IsEqual(group.UnId));
         }
 
         [Fact]

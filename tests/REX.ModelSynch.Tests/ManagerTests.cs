@@ -41,6 +41,19 @@ namespace REX.ModelSynch.Tests
         }
 
         [Fact]
+        public void ACopiedLinkKeepsPairsOfItsOwn()
+        {
+            var link = new SynLink(new LinkInfo("", SynLinkType.eExport,
+                new SynLinkAppInfo(EnumSynchAppType.eRevit, ""), new SynLinkAppInfo(EnumSynchAppType.eRobot, "")));
+            link.SynArray.Elems.Add(new SynchronizationArrayRecord(new RvtUniqueId("r3"), new AsdUniqueId("a3")));
+
+            var copy = new SynLink(link);
+            copy.SynArray.Clear();
+
+            Assert.Single(link.SynArray.Elems);
+        }
+
+        [Fact]
         public void ProgressShowsTheStageTextsOnTheHostProgress()
         {
             var host = new RecordingProgress();

@@ -37,9 +37,12 @@ namespace REX.ModelSynch.Tests
             RefLevel kept = SampleModels.NewLevel(UidType.eUidAsd, "1", 3.0);
             RefLevel close = SampleModels.NewLevel(UidType.eUidAsd, "2", 3.00005);
             RefLevel other = SampleModels.NewLevel(UidType.eUidAsd, "3", 6.0);
+            // close also lies within the tolerance of this kept level
+            RefLevel near = SampleModels.NewLevel(UidType.eUidAsd, "4", 3.00012);
             model.Add(kept);
-            model.Add(close);
+            model.Add(near);
             model.Add(other);
+            model.Add(close);
             var beam = new RefBeam();
             beam.baseLevel.LevelRef = close;
             model.Add(beam);
@@ -49,7 +52,7 @@ namespace REX.ModelSynch.Tests
 
             model.MergeLevels();
 
-            Assert.Equal(new[] { kept, other }, model.LevelArr);
+            Assert.Equal(new[] { kept, near, other }, model.LevelArr);
             Assert.Same(kept, beam.baseLevel.LevelRef);
             Assert.Same(other, wall.baseConstraint.LevelRef);
         }

@@ -182,6 +182,11 @@ namespace REX.ModelSynch.Tests
                 ReferenceModel baseModel = Read(BaseDoc);
                 Assert.Equal(2, baseModel.SizeFamInst());
                 Assert.All(Ids(baseModel), id => Assert.DoesNotContain(":r", id));
+
+                // a file holding anything but a model's types is not read
+                using (var stream = File.Create(received))
+                    new BinaryFormatter().Serialize(stream, new System.Collections.Hashtable());
+                Assert.Throws<System.Runtime.Serialization.SerializationException>(() => Run(true, false, "eRevit", "eRobot", "debug"));
             }
             finally
             {

@@ -19,6 +19,8 @@ namespace REX.ModelSynch.Tests
             Assert.True(asd.IsEqual(UniqueId.CreateUniqueId(asd)));
             Assert.Equal("7a", UniqueId.CreateUniqueId(rvt).AsString());
             Assert.Null(UniqueId.CreateUniqueId(UidType.eUidRbt, "7a"));
+            Assert.False(new AsdUniqueId((string)null).IsEqual(asd));
+            Assert.True(new AsdUniqueId((string)null).IsEqual(new AsdUniqueId((string)null)));
         }
     }
 }

@@ -55,7 +55,7 @@ namespace REX.ModelSynch
         }
         public bool UpdateSucceded()
         {
-            return (!bCreationFailed && !bDeletionFailed && !bSectionUpdateFailed && !bMaterialUpdateFailed && !bLocationUpdateFailed);
+            return (!bCreationFailed && !bDeletionFailed && !bSectionUpdateFailed && !bMaterialUpdateFailed && !bLocationUpdateFailed && !bLevelsUpdateFailed);
         }
         public bool UpdateSection
         {

@@ -456,10 +456,10 @@ namespace REX.ModelSynch
 				for (int k = i + 1; k < m_LevelArr.Count; ++k)
 				{
 					double dif = Math.Abs(m_LevelArr[i].m_elevation - m_LevelArr[k].m_elevation);
-					if (dif < 0.0001)
+					// A level within tolerance of two kept levels stays mapped to the first one.
+					if (dif < 0.0001 && !commonLevels.ContainsKey(m_LevelArr[k]))
 					{
-						// Levels are used as Hashtable keys by reference; a level within tolerance
-						// of two kept levels would be added twice and Add would throw.
+						// Levels are used as Hashtable keys by reference.
 						commonLevels.Add(m_LevelArr[k], m_LevelArr[i]);
 					}
 				}

@@ -63,14 +63,11 @@ namespace REX.ModelSynch
         /// <param name="array"></param>
         public SynchronizationArray(SynchronizationArray array)
         {
-            Levels = new List<SynchronizationArrayRecord>();
-            // The new list above is discarded; the copy shares the source's lists, so changes made
-            // through either instance show in both.
-            Levels = array.Levels;
-            Openings = new List<SynchronizationArrayRecord>();
-            Openings = array.Openings;
-            Elems = new List<SynchronizationArrayRecord>();
-            Elems = array.Elems;
+            // The copy gets lists of its own with the same records, so clearing or adding through
+            // either instance leaves the other as it was.
+            Levels = new List<SynchronizationArrayRecord>(array.Levels);
+            Openings = new List<SynchronizationArrayRecord>(array.Openings);
+            Elems = new List<SynchronizationArrayRecord>(array.Elems);
         }
         ///////////////////////////////////////////////////////////////////////////
         /// <summary>

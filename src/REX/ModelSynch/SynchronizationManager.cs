@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using System.Reflection;
 using System.Runtime.Serialization;
 
 using REX.ModelSynch;
@@ -10,6 +11,8 @@ using REX.ModelSynch.Resources.Strings;
 
 using System.Windows.Forms;
 using Autodesk.REX.Framework;
+using REX.Common.Geometry;
+using REX.ContentGenerator.Families;
 
 using System.Drawing;
 
@@ -310,10 +313,12 @@ namespace REX.ModelSynch
 
             if (open.ShowDialog(parent) == DialogResult.OK)
             {
-                var stream = new FileStream(open.FileName, FileMode.Open, FileAccess.Read, FileShare.Read);
-                IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                refModel = (ReferenceModel) formatter.Deserialize(stream);
-                stream.Close();
+                using (var stream = new FileStream(open.FileName, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    formatter.Binder = new ModelFileBinder();
+                    refModel = (ReferenceModel) formatter.Deserialize(stream);
+                }
 
                 return true;
             }
@@ -327,10 +332,11 @@ namespace REX.ModelSynch
 
             if (saveFile.ShowDialog(parent) == DialogResult.OK)
             {
-                var stream = new FileStream(saveFile.FileName, FileMode.Create, FileAccess.Write, FileShare.Write);
-                IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                formatter.Serialize(stream, refModel);
-                stream.Close();
+                using (var stream = new FileStream(saveFile.FileName, FileMode.Create, FileAccess.Write, FileShare.Write))
+                {
+                    IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    formatter.Serialize(stream, refModel);
+                }
 
                 return true;
             }
@@ -341,10 +347,12 @@ namespace REX.ModelSynch
             String filePath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
             String filePathName = filePath + "\\TestModel" + (int)ModuleMngr.TargetApplicationType + ".asd" ;
 
-            var stream = new FileStream(filePathName, FileMode.Open, FileAccess.Read, FileShare.Read);
-            IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-            refModel = (ReferenceModel)formatter.Deserialize(stream);
-            stream.Close();
+            using (var stream = new FileStream(filePathName, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                formatter.Binder = new ModelFileBinder();
+                refModel = (ReferenceModel)formatter.Deserialize(stream);
+            }
 
             return true;
 
@@ -356,10 +364,11 @@ namespace REX.ModelSynch
 
             if ( File.Exists(filePathName) ) File.Delete(filePathName);
 
-            var stream = new FileStream(filePathName, FileMode.Create, FileAccess.Write, FileShare.Write);
-            IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-            formatter.Serialize(stream, refModel);
-            stream.Close();
+            using (var stream = new FileStream(filePathName, FileMode.Create, FileAccess.Write, FileShare.Write))
+            {
+                IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                formatter.Serialize(stream, refModel);
+            }
 
             return true;
         }
@@ -519,6 +528,42 @@ namespace REX.ModelSynch
                     break;
             }
             return res;
+        }
+    }
+
+    // =========================================================================
+    // lets a model file name only the types a reference model is made of:
+    // the library's own, the geometry and family types, and lists and arrays
+    // of them; any other type stops the reading of the file
+    // =========================================================================
+    internal class ModelFileBinder : SerializationBinder
+    {
+        private static readonly Assembly[] ModelAssemblies = { typeof(ReferenceModel).Assembly,
+            typeof(REXxyz).Assembly, typeof(REXFamilyType_Section).Assembly, typeof(REXFamilyType_Material).Assembly };
+
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            // assemblies other than the runtime's and the model's are not even loaded
+            Type type = Type.GetType(typeName + ", " + assemblyName, ResolveAssembly, null);
+            if (type == null || !IsModelType(type))
+                throw new SerializationException(typeName);
+            return type;
+        }
+
+        private static Assembly ResolveAssembly(AssemblyName name)
+        {
+            if (name.Name == typeof(object).Assembly.GetName().Name)
+                return typeof(object).Assembly;
+            return ModelAssemblies.FirstOrDefault(a => a.GetName().Name == name.Name);
+        }
+
+        private static bool IsModelType(Type type)
+        {
+            if (type.IsArray)
+                return IsModelType(type.GetElementType());
+            if (type.IsGenericType)
+                return type.GetGenericTypeDefinition() == typeof(List<>) && IsModelType(type.GetGenericArguments()[0]);
+            return type.IsPrimitive || type == typeof(string) || ModelAssemblies.Contains(type.Assembly);
         }
     }
 }

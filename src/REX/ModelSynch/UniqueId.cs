@@ -188,9 +188,8 @@ namespace REX.ModelSynch
             AsdUniqueId asd = uid as AsdUniqueId;
             if (asd != null)
             {
-                // Ordinal comparison is not guaranteed here, because CompareTo on strings uses the
-                // current culture. A null handle on this side throws NullReferenceException.
-                if (this.HandleAsString.CompareTo(asd.HandleAsString) == 0)
+                // Ordinal string equality, so two null handles count as equal.
+                if (this.HandleAsString == asd.HandleAsString)
                     return true;
             }
             return false;

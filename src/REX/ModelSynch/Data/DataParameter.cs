@@ -70,13 +70,15 @@ namespace REX.ModelSynch.Data
         }
 
         /// <summary>
-        /// Int is not compared, so two INT parameters with different values count as equal. Level
-        /// is dereferenced, so a parameter whose Level is null throws here.
+        /// INT parameters are compared by Int, LEVEL parameters by Level; an INT parameter may have
+        /// no Level.
         /// </summary>
         public EnumCompareResult Compare(DataParameter other)
         {
             if (type != other.type)
                 return EnumCompareResult.eCmpResDifferent;
+            if (type == ParamType.INT)
+                return (Int == other.Int ? EnumCompareResult.eCmpResEqual : EnumCompareResult.eCmpResDifferent);
             if (Level.Compare(other.Level) == EnumCompareResult.eCmpResDifferent)
                 return EnumCompareResult.eCmpResDifferent;
             return EnumCompareResult.eCmpResEqual;

@@ -147,12 +147,13 @@ namespace REX.ModelSynch.Data
         /// <returns>True if the end points match in the xy plane</returns>
         public override bool IsEqualXYPlane(SynCurve sc)
         {
-            // Z is cleared on each point so that only the plan position is measured.
-            REXxyz ep1_source = this.EndPoint[0];
-            REXxyz ep2_source = this.EndPoint[1];
+            // Z is cleared on copies of the points so that only the plan position is measured and
+            // the curves keep their heights.
+            REXxyz ep1_source = new REXxyz(this.EndPoint[0]);
+            REXxyz ep2_source = new REXxyz(this.EndPoint[1]);
 
-            REXxyz ep1_target = sc.EndPoint[0];
-            REXxyz ep2_target = sc.EndPoint[1];
+            REXxyz ep1_target = new REXxyz(sc.EndPoint[0]);
+            REXxyz ep2_target = new REXxyz(sc.EndPoint[1]);
 
             ep1_source.z = 0;
             ep2_source.z = 0;
@@ -246,15 +247,15 @@ namespace REX.ModelSynch.Data
         /// <returns>True if end points and midpoints match in the xy plane</returns>
         public override bool IsEqualXYPlane(SynCurve sc)
         {            
-            REXxyz ep1_source = this.EndPoint[0];
-            REXxyz ep2_source = this.EndPoint[1];
-            REXxyz midPt_source = this.MidPoint;
+            // An arc never equals a curve of another kind. Z is cleared on copies of the points.
+            if (!(sc is SynArc)) return false;
+            REXxyz ep1_source = new REXxyz(this.EndPoint[0]);
+            REXxyz ep2_source = new REXxyz(this.EndPoint[1]);
+            REXxyz midPt_source = new REXxyz(this.MidPoint);
 
-            REXxyz ep1_target = sc.EndPoint[0];
-            REXxyz ep2_target = sc.EndPoint[1];
-            // The cast throws InvalidCastException if sc is not a SynArc. Callers must therefore
-            // compare an arc only with another arc.
-            REXxyz midPt_target = ((SynArc)sc).MidPoint;
+            REXxyz ep1_target = new REXxyz(sc.EndPoint[0]);
+            REXxyz ep2_target = new REXxyz(sc.EndPoint[1]);
+            REXxyz midPt_target = new REXxyz(((SynArc)sc).MidPoint);
 
             ep1_source.z = 0;
             ep2_source.z = 0;

@@ -59,8 +59,8 @@ namespace REX.ModelSynch.Model
 		{
 			string clname = GetType().Name;
 			base.GetObjectData(info, ctx);
-			// Only the version and the group name go into the stream; the element list is not
-			// written. The keys must match the ones read in the serialization constructor.
+			// The version, the group name and the element list go into the stream. The keys must
+			// match the ones read in the serialization constructor.
 			info.AddValue("Group.ver", CurrentVersion);
 			info.AddValue("groupname", GroupName);
 			info.AddValue("elements", elementsArr);
@@ -73,7 +73,7 @@ namespace REX.ModelSynch.Model
 		#endregion [ Serialization-related code ]
 
 		// this is called from the MakeClone() method below
-		private RefGroup(RefGroup src)
+		private RefGroup(RefGroup src) : base(src)
 		{
 			GroupName = src.GroupName;
 			// A new list is made, but it holds the same element objects, so a change to an element

@@ -57,14 +57,12 @@ namespace REX.ModelSynch.Model
         /// Copying constructor
         /// </summary>
         /// <param name="src">REXLevel object source</param>
-        private RefLevel(RefLevel src)
+        private RefLevel(RefLevel src) : base(src)
         {
-            // The base-class state is not copied here, because no base copy constructor is called.
             this.LevelName =src.LevelName ;
-            // The new object is replaced on the next line; the clone shares the source's elevation
-            // object, so setting m_elevation on either changes both.
-            m_LevelElevation= new DataLevelElevation();
-            this.m_LevelElevation =src.m_LevelElevation ;
+            // The clone gets an elevation object of its own, so setting m_elevation on one leaves
+            // the other as it was.
+            m_LevelElevation= new DataLevelElevation(src.m_LevelElevation);
         }
 
         public override ModelElementBase MakeClone()
@@ -76,8 +74,8 @@ namespace REX.ModelSynch.Model
 
         public override EnumCompareResult Compare(ModelElementBase other, ref List<EnumDiff> DiffList)
         {
-             // When other is not a RefLevel, om is null and the elevation compare throws.
              RefLevel om = other as RefLevel;
+             if (om == null) return EnumCompareResult.eCmpResDifferent;
 
             base.Compare((ModelElementBase)om, ref DiffList);
 
@@ -98,8 +96,7 @@ namespace REX.ModelSynch.Model
 
 
         /// <summary>
-        /// Reads and writes go straight through to the held elevation object, which clones may
-        /// share.
+        /// Reads and writes go straight through to the held elevation object.
         /// </summary>
         public Double m_elevation
         {

@@ -61,16 +61,17 @@ namespace REX.ModelSynch.Model
         }
         
         /// <summary>
-        /// Does not chain to the RefElement copy constructor, and it shares the curve array,
-        /// rectangle and levels with the source instead of copying them.
+        /// Chains to the RefElement copy constructor and copies the curves, rectangle and levels,
+        /// so editing the clone leaves the source as it was.
         /// </summary>
-        private RefOpening(RefOpening src) {
+        private RefOpening(RefOpening src) : base(src) {
             this.IsRectangle = src.IsRectangle;
             this.IsAttachedToHost = src.IsAttachedToHost;
-            this.curveArray = src.curveArray;
-            this.rectangle = src.rectangle;
-            this.BaseConstraint = src.BaseConstraint;
-            this.TopConstraint = src.TopConstraint;
+            foreach (SynCurve curve in src.curveArray.curveArray)
+                this.curveArray.AddSegment(curve is SynArc ? (SynCurve)new SynArc((SynArc)curve) : new SynLine((SynLine)curve));
+            this.rectangle = new REXxyz[] { new REXxyz(src.rectangle[0]), new REXxyz(src.rectangle[1]) };
+            this.BaseConstraint = new DataLevel(src.BaseConstraint);
+            this.TopConstraint = new DataLevel(src.TopConstraint);
             this.UnconnectedHeight = src.UnconnectedHeight;
         }
 
@@ -81,14 +82,24 @@ namespace REX.ModelSynch.Model
         }
 
         /// <summary>
-        /// Only base element data is compared; curves, rectangle, levels and height never produce a
-        /// difference.
+        /// Levels report eDiffLevels; the shape, curves (in plan), rectangle and height report
+        /// eDiffGeometry.
         /// </summary>
         public override EnumCompareResult Compare(ModelElementBase other, ref List<EnumDiff> DiffList) {
             RefOpening PO = other as RefOpening;
-            // A non-opening becomes null here and is handed to the base Compare without the null
-            // check the wall and floor do.
+            if (PO == null) return EnumCompareResult.eCmpResDifferent;
             base.Compare(PO, ref DiffList);
+            if (this.BaseConstraint.Compare(PO.BaseConstraint) == EnumCompareResult.eCmpResDifferent ||
+                this.TopConstraint.Compare(PO.TopConstraint) == EnumCompareResult.eCmpResDifferent)
+                DiffList.Add(EnumDiff.eDiffLevels);
+            bool sameRectangle = true;
+            for (int i = 0; i < 2; i++)
+                sameRectangle = sameRectangle && this.rectangle[i].x == PO.rectangle[i].x &&
+                    this.rectangle[i].y == PO.rectangle[i].y && this.rectangle[i].z == PO.rectangle[i].z;
+            if (this.IsRectangle != PO.IsRectangle || !sameRectangle ||
+                !this.curveArray.IsEqualXYPlane(PO.curveArray) ||
+                this.UnconnectedHeight != PO.UnconnectedHeight)
+                DiffList.Add(EnumDiff.eDiffGeometry);
             return (DiffList.Count == 0 ? EnumCompareResult.eCmpResEqual : EnumCompareResult.eCmpResDifferent);
         }
 

@@ -44,12 +44,14 @@ namespace REX.ModelSynch.Data
         }
 
         /// <summary>
-        /// Only the base attributes decide the result, so IsFundation never makes two floor types
-        /// different.
+        /// The base attributes and the foundation flag decide the result, so a foundation and a
+        /// plain floor type are different.
         /// </summary>
         public EnumCompareResult Compare(DataFloorType other)
         {
             if (base.Compare(other) == EnumCompareResult.eCmpResDifferent)
+                return EnumCompareResult.eCmpResDifferent;
+            if (IsFundation != other.IsFundation)
                 return EnumCompareResult.eCmpResDifferent;
             return
                 EnumCompareResult.eCmpResEqual;
