@@ -49,6 +49,7 @@ namespace SynchronizationSetupUI
          // If the mode is neither eSendTo nor eUpdateFrom, both radio buttons start unchecked.
          radioSendModelTo.Checked = (synchronizationSettings.SynchMode == REX.ModelSynch.EnumSynchronizationMode.eSendTo) ? true : false;
          radioUpdateFrom.Checked = (synchronizationSettings.SynchMode == REX.ModelSynch.EnumSynchronizationMode.eUpdateFrom) ? true : false;
+         cbUseFile.Checked = synchronizationSettings.bUseFile;
 
          // Button captions come from the settings object, not from the form resources, so they
          // replace any text set by ApplyResources.

@@ -44,6 +44,7 @@ namespace REX.ModelSynch.Tests
 
             Dialogs.Answer<Form>(form =>
             {
+                Assert.True(Dialogs.Find<CheckBox>(form, "cbUseFile").Checked);
                 Dialogs.Find<RadioButton>(form, "radioSendModelTo").Checked = true;
                 Dialogs.Find<CheckBox>(form, "cbUseFile").Checked = false;
                 Dialogs.Find<Button>(form, "buttonCancel").PerformClick();
@@ -106,6 +107,7 @@ namespace REX.ModelSynch.Tests
         {
             var manager = new SynchronizationManager(null);
             manager.ModuleMngr.Setup(EnumSynchAppType.eRevit, EnumSynchAppType.eRobot, null);
+            manager.SynSetup.bUseFile = true;
             Form[] forms = { new ResolveForm(), new ProfileSubstForm(), new SynchronizationSetupUI.SynchronizationSetupForm(manager.SynSetup) };
             foreach (Form form in forms)
             {
@@ -116,14 +118,19 @@ namespace REX.ModelSynch.Tests
                 form.Hide();
             }
             Assert.Equal("to Ro&bot", Dialogs.Find<RadioButton>(forms[2], "radioSendModelTo").Text);
+            Assert.True(Dialogs.Find<CheckBox>(forms[2], "cbUseFile").Checked);
 
-            var profiles = new ProfileSubstForm();
-            profiles.Show();
-            Dialogs.Find<Button>(profiles, "btnCancel").PerformClick();
-            Assert.Equal(DialogResult.Cancel, profiles.DialogResult);
-            Dialogs.Find<Button>(profiles, "btnOK").PerformClick();
-            Assert.Equal(DialogResult.OK, profiles.DialogResult);
-            profiles.Close();
+            foreach (string prefix in new[] { "btn", "button" })
+            {
+                using (Form answered = prefix == "btn" ? (Form)new ProfileSubstForm() : new ResolveForm())
+                {
+                    answered.Show();
+                    Dialogs.Find<Button>(answered, prefix + "Cancel").PerformClick();
+                    Assert.Equal(DialogResult.Cancel, answered.DialogResult);
+                    Dialogs.Find<Button>(answered, prefix + "OK").PerformClick();
+                    Assert.Equal(DialogResult.OK, answered.DialogResult);
+                }
+            }
         }
     }
 }

@@ -34,6 +34,7 @@ namespace REX.ModelSynch.Resources.Dialogs
 			// unchecked.
 			radioSendModelTo.Checked = (SynSetupRef.SynchMode == EnumSynchronizationMode.eSendTo);
 			radioUpdateFrom.Checked = (SynSetupRef.SynchMode == EnumSynchronizationMode.eUpdateFrom);
+			cbUseFile.Checked = SynSetupRef.bUseFile;
 
 			radioSendModelTo.Text = SynSetupRef.SynManagerRef.ModuleMngr.GetText_SendTo();
 			radioUpdateFrom.Text = SynSetupRef.SynManagerRef.ModuleMngr.GetText_UpdateFrom();
@@ -51,8 +52,7 @@ namespace REX.ModelSynch.Resources.Dialogs
 			if (radioSendModelTo.Checked)								SynSetupRef.SynchMode = EnumSynchronizationMode.eSendTo;
 			else if (radioUpdateFrom.Checked)							SynSetupRef.SynchMode = EnumSynchronizationMode.eUpdateFrom;
 
-			// InitControls does not set this box from bUseFile; OK writes back whatever the box
-			// shows.
+			// InitControls sets this box from bUseFile; OK writes back whatever the box shows.
 			if (cbUseFile.Checked)										SynSetupRef.bUseFile = true;
 			else										SynSetupRef.bUseFile = false;
 		}
