@@ -48,8 +48,8 @@ namespace ModelComparison
          }
          else
          {
-            // With only one element present, the pair counts as Different, not Added or Removed.
-            state = Uv3KvfCcXDQ58gh2mj.ComparisonState.Different;
+            // With only the second element present the pair is Added, with only the first Removed.
+            state = (firstElement == null) ? Uv3KvfCcXDQ58gh2mj.ComparisonState.Added : Uv3KvfCcXDQ58gh2mj.ComparisonState.Removed;
          }
       }
 

@@ -422,7 +422,7 @@ namespace SyncPlanning
                         else
                         {
                             pair.H1gsEKZVs =
-                                host.wCwrV2hbr.aSKPKoLB3(pair.lMSThhyri, pair.H1gsEKZVs);
+                                host.fnpU0kU6C.aSKPKoLB3(pair.lMSThhyri, pair.H1gsEKZVs);
                         }
                     }
                 }
@@ -480,7 +480,7 @@ namespace SyncPlanning
                         else
                         {
                             pair.H1gsEKZVs =
-                                host.wCwrV2hbr.vrXHtteSX(pair.lMSThhyri, pair.H1gsEKZVs);
+                                host.fnpU0kU6C.vrXHtteSX(pair.lMSThhyri, pair.H1gsEKZVs);
                         }
                     }
                 }
@@ -756,14 +756,27 @@ namespace SyncPlanning
         }
         
         /// <summary>
-        /// The array is cleared first, so it holds only the pairs of this run; openings and groups
-        /// are not written to it.
+        /// The array is cleared first, so it holds only the pairs of this run; groups are not
+        /// written to it.
         /// </summary>
         internal void ExportToArray(ref SynchronizationArray synchronizationArray)
         {
             synchronizationArray.Clear();
             ExportLevels(ref synchronizationArray);
+            ExportOpenings(ref synchronizationArray);
             ExportElements(ref synchronizationArray);
+        }
+
+        private void ExportOpenings(ref SynchronizationArray synchronizationArray)
+        {
+            // Openings are recorded as they stand, so that MatchOpenings pairs them again on the
+            // next run instead of creating them once more.
+            foreach (SyncPair pair in this.openingPairs)
+            {
+                if (pair.H1gsEKZVs != null && pair.lMSThhyri != null &&
+                    pair.H1gsEKZVs.GetUniqueId() != null && pair.lMSThhyri.GetUniqueId() != null)
+                    synchronizationArray.Openings.Add(new SynchronizationArrayRecord(pair.H1gsEKZVs.GetUniqueId(), pair.lMSThhyri.GetUniqueId()));
+            }
         }
 
         private void ExportLevels(ref SynchronizationArray synchronizationArray)

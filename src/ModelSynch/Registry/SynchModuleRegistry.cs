@@ -127,11 +127,10 @@ namespace ModelSynch.Registry
         /// </summary>
         private void FillModules()
         {
-            // The steel entry reuses the formwork description text, so both show the same
-            // description; every type gets one entry, and TryFindModule returns the first match in
-            // this order.
+            // Every type gets one entry with its own name and description, and TryFindModule
+            // returns the first match in this order.
             FillInfo(EnumSynchAppType.eAsdFormwork, "REX.ModelSynch.AsdFrm", REX.ModelSynch.Resources.Strings.Texts.ModuleLoader_AsdFrmName(), REX.ModelSynch.Resources.Strings.Texts.ModuleLoader_AsdFrmDescription());
-            FillInfo(EnumSynchAppType.eAsdSteel, "REX.ModelSynch.AsdSteel", REX.ModelSynch.Resources.Strings.Texts.ModuleLoader_AsdSteelName(), REX.ModelSynch.Resources.Strings.Texts.ModuleLoader_AsdFrmDescription());
+            FillInfo(EnumSynchAppType.eAsdSteel, "REX.ModelSynch.AsdSteel", REX.ModelSynch.Resources.Strings.Texts.ModuleLoader_AsdSteelName(), REX.ModelSynch.Resources.Strings.Texts.ModuleLoader_AsdSteelDescription());
             FillInfo(EnumSynchAppType.eRevit, "REX.ModelSynch.Rvt", REX.ModelSynch.Resources.Strings.Texts.ModuleLoader_RevitName(), REX.ModelSynch.Resources.Strings.Texts.ModuleLoader_RevitDescription());
             FillInfo(EnumSynchAppType.eRobot, "REX.ModelSynch.Rsa", REX.ModelSynch.Resources.Strings.Texts.ModuleLoader_RobotName(), REX.ModelSynch.Resources.Strings.Texts.ModuleLoader_RobotDescription());
         }
