@@ -352,7 +352,7 @@ namespace REX.ModelSynch
                     // instead of creating anything.
                     if (pair.ElemRef1 == null)
                     {
-                        pair.UpdateErase1();
+                        pair.UpdateErase2();
                     }
                     else
                     {
@@ -369,7 +369,7 @@ namespace REX.ModelSynch
                 {
                     if (pair.ElemRef2 == null)
                     {
-                        pair.UpdateErase2();
+                        pair.UpdateErase1();
                     }
                     else
                     {
@@ -399,7 +399,7 @@ namespace REX.ModelSynch
                 {
                     if (pair.ElemRef1 == null)
                     {
-                        pair.UpdateErase1();
+                        pair.UpdateErase2();
                     }
                     else
                     {
@@ -413,7 +413,7 @@ namespace REX.ModelSynch
                 {
                     if (pair.ElemRef2 == null)
                     {
-                        pair.UpdateErase2();
+                        pair.UpdateErase1();
                     }
                     else
                     {
