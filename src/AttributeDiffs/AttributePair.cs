@@ -10,9 +10,9 @@ namespace AttributeDiffs
       /// Pairs an attribute type with its comparison result; both values are fixed at construction.
       /// </summary>
       private REX.ModelSynch.EnumAttributeType attributeType;
-      private Uv3KvfCcXDQ58gh2mj.ComparisonState state;
+      private ModelComparison.ComparisonState state;
 
-      internal AttributePair(REX.ModelSynch.EnumAttributeType type, Uv3KvfCcXDQ58gh2mj.ComparisonState state)
+      internal AttributePair(REX.ModelSynch.EnumAttributeType type, ModelComparison.ComparisonState state)
       {
          this.attributeType = type;
          this.state = state;
@@ -21,7 +21,7 @@ namespace AttributeDiffs
       #region Properties
 
       internal REX.ModelSynch.EnumAttributeType GetAttributeType() { return attributeType; }
-      internal Uv3KvfCcXDQ58gh2mj.ComparisonState GetState() { return state; }
+      internal ModelComparison.ComparisonState GetState() { return state; }
       #endregion
    }
    #endregion

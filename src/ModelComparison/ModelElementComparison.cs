@@ -11,8 +11,8 @@ namespace ModelComparison
    {
       #region Member
       internal List<AttributeDiffs.AttributePair> attributes;
-      internal Uv3KvfCcXDQ58gh2mj.ComparisonState state;
-      internal Uv3KvfCcXDQ58gh2mj.ComparisonState savedState;
+      internal ComparisonState state;
+      internal ComparisonState savedState;
       internal List<REX.ModelSynch.EnumDiff> differences;
       internal REX.ModelSynch.ModelElementBase firstElement = null, secondElement = null;
       #endregion
@@ -26,7 +26,7 @@ namespace ModelComparison
          firstElement = elem1;
          secondElement = elem2;
          // State starts as Different until CompareElements runs.
-         state = Uv3KvfCcXDQ58gh2mj.ComparisonState.Different;
+         state = ComparisonState.Different;
          attributes = new List<AttributeDiffs.AttributePair>();
          differences = new List<REX.ModelSynch.EnumDiff>();
       }
@@ -44,12 +44,12 @@ namespace ModelComparison
             // The difference list is cleared first so results from an earlier comparison do not
             // pile up.
             differences.Clear();
-            state = (firstElement.Compare(secondElement, ref differences) == REX.ModelSynch.EnumCompareResult.eCmpResEqual) ? (Uv3KvfCcXDQ58gh2mj.ComparisonState.Equal) : Uv3KvfCcXDQ58gh2mj.ComparisonState.Different;
+            state = (firstElement.Compare(secondElement, ref differences) == REX.ModelSynch.EnumCompareResult.eCmpResEqual) ? ComparisonState.Equal : ComparisonState.Different;
          }
          else
          {
             // With only the second element present the pair is Added, with only the first Removed.
-            state = (firstElement == null) ? Uv3KvfCcXDQ58gh2mj.ComparisonState.Added : Uv3KvfCcXDQ58gh2mj.ComparisonState.Removed;
+            state = (firstElement == null) ? ComparisonState.Added : ComparisonState.Removed;
          }
       }
 
@@ -70,12 +70,12 @@ namespace ModelComparison
       {
          // Added takes data from the second element, Removed from the first; any other state, or a
          // missing element, gives null.
-         if (state == Uv3KvfCcXDQ58gh2mj.ComparisonState.Added)
+         if (state == ComparisonState.Added)
          {
             if (secondElement != null)
                return secondElement.GetLevelData();
          }
-         else if (state == Uv3KvfCcXDQ58gh2mj.ComparisonState.Removed)
+         else if (state == ComparisonState.Removed)
          {
             if (firstElement != null)
                return firstElement.GetLevelData();

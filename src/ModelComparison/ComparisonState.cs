@@ -1,4 +1,4 @@
-namespace Uv3KvfCcXDQ58gh2mj
+namespace ModelComparison
 {
    /// <summary>
    /// Result of comparing a pair of model elements.
