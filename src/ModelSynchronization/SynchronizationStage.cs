@@ -1,4 +1,4 @@
-namespace f
+namespace ModelSynchronization
 {
     /// <summary>
     /// Values follow declaration order: Idle is 0 and Mode is 6.
