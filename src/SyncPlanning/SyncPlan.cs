@@ -54,7 +54,7 @@ namespace SyncPlanning
             {
                 foreach (IPairFilter filter in Filters)
                 {
-                    if (filter.fDfVcYZODU(elementPairs[i]) == true)
+                    if (filter.Accept(elementPairs[i]) == true)
                         filteredIndices.Add(i);
                 }
             }
@@ -71,19 +71,19 @@ namespace SyncPlanning
             this.MarkUnchangedPairs();
 
             foreach (SyncPair pair in levelPairs)
-                pair.FmHVyb0V3(Context);
+                pair.Compare(Context);
             foreach (SyncPair pair in openingPairs)
-                pair.FmHVyb0V3(Context);
+                pair.Compare(Context);
             foreach (SyncPair pair in elementPairs)
-                pair.FmHVyb0V3(Context);
+                pair.Compare(Context);
             // Group pairs take their direction only from the host's synchronization mode: eSendTo
-            // maps to eEWsrdVi3 and any other mode to JsXhDpiWy.
+            // maps to SynchRight and any other mode to SynchLeft.
             foreach (SyncPair pair in groupPairs)
             {
-                if (host.vrXHtteSX() == EnumSynchronizationMode.eSendTo)
-                    pair.uwKHcjGrc = SyncDirection.eEWsrdVi3;
+                if (host.GetSynchronizationMode() == EnumSynchronizationMode.eSendTo)
+                    pair.Direction = SyncDirection.SynchRight;
                 else
-                    pair.uwKHcjGrc = SyncDirection.JsXhDpiWy;
+                    pair.Direction = SyncDirection.SynchLeft;
             }
 
             return true;
@@ -112,46 +112,44 @@ namespace SyncPlanning
         /// <returns>True in case of success, esle false.</returns>
         private bool MatchLevels()
         {
-            ReferenceModel.AlwZPc5hcIpVwGsjpM leftIterator = null;
-            ReferenceModel.AlwZPc5hcIpVwGsjpM rightIterator = null;
+            ReferenceModel.ModelLevelIterator leftIterator = null;
+            ReferenceModel.ModelLevelIterator rightIterator = null;
 
             levelPairs.Clear();
             // Pairs recorded in the previous run come first; a record is used only when both
             // stored identifiers still resolve to an object, so deleted objects drop out of the
             // stored matches.
-            foreach (SynchronizationArrayRecord o in host.eEWsrdVi3().SynArray.Levels)
+            foreach (SynchronizationArrayRecord o in host.GetCurrentLink().SynArray.Levels)
             {
-                leftIterator = host.fnpU0kU6C.OoCFTEjEL(o.UniqueId1);
-                rightIterator = host.wCwrV2hbr.OoCFTEjEL(o.UniqueId2);
+                leftIterator = host.BaseRefModel.FindLevel(o.UniqueId1);
+                rightIterator = host.TargetRefModel.FindLevel(o.UniqueId2);
 
                 if (leftIterator != null && rightIterator != null)
-                    levelPairs.Add(new SyncPair(leftIterator.wP76G2ovW(), rightIterator.wP76G2ovW()));
+                    levelPairs.Add(new SyncPair(leftIterator.Current, rightIterator.Current));
             }
 
             // Every left level not already in a pair gets a one-sided pair; identifiers are
             // compared with IsEqual, not by reference.
-            leftIterator = host.fnpU0kU6C.ac();
-            while (leftIterator.wP76G2ovW() != null)
+            leftIterator = host.BaseRefModel.GetLevelIterator();
+            while (leftIterator.Current != null)
             {
-                PairMatcher matcher = new PairMatcher(levelPairs, leftIterator.wP76G2ovW().GetUniqueId());
-                bool eredmeny = matcher.ExistsOnLeft();
-                if (!eredmeny)
-                    levelPairs.Add(new SyncPair(leftIterator.wP76G2ovW(), null));
+                PairMatcher matcher = new PairMatcher(levelPairs, leftIterator.Current.GetUniqueId());
+                if (!matcher.ExistsOnLeft())
+                    levelPairs.Add(new SyncPair(leftIterator.Current, null));
 
-                leftIterator.JEUVuNmPQ();
+                leftIterator.MoveNext();
             }
 
             // The same pass for the right side; after both passes each level on either side is in
             // at least one pair.
-            rightIterator = host.wCwrV2hbr.ac();
-            while (rightIterator.wP76G2ovW() != null)
+            rightIterator = host.TargetRefModel.GetLevelIterator();
+            while (rightIterator.Current != null)
             {
-                PairMatcher matcher = new PairMatcher(levelPairs, rightIterator.wP76G2ovW().GetUniqueId());
-                bool eredmeny = matcher.ExistsOnRight();
-                if (!eredmeny)
-                    levelPairs.Add(new SyncPair(null, rightIterator.wP76G2ovW()));
+                PairMatcher matcher = new PairMatcher(levelPairs, rightIterator.Current.GetUniqueId());
+                if (!matcher.ExistsOnRight())
+                    levelPairs.Add(new SyncPair(null, rightIterator.Current));
 
-                rightIterator.JEUVuNmPQ();
+                rightIterator.MoveNext();
             }
 
             return true;
@@ -163,39 +161,37 @@ namespace SyncPlanning
         /// <returns>True in case of success, else false.</returns>
         private bool MatchOpenings()
         {
-            ReferenceModel.QBZA3FJpT11anP9B39 leftIterator = null;
-            ReferenceModel.QBZA3FJpT11anP9B39 rightIterator = null;
+            ReferenceModel.ModelOpeningIterator leftIterator = null;
+            ReferenceModel.ModelOpeningIterator rightIterator = null;
 
             openingPairs.Clear();
-            foreach (SynchronizationArrayRecord o in host.eEWsrdVi3().SynArray.Openings)
+            foreach (SynchronizationArrayRecord o in host.GetCurrentLink().SynArray.Openings)
             {
-                leftIterator = host.fnpU0kU6C.fnpU0kU6C(o.UniqueId1);
-                rightIterator = host.wCwrV2hbr.fnpU0kU6C(o.UniqueId2);
+                leftIterator = host.BaseRefModel.FindOpening(o.UniqueId1);
+                rightIterator = host.TargetRefModel.FindOpening(o.UniqueId2);
 
                 if (leftIterator != null && rightIterator != null)
-                    openingPairs.Add(new SyncPair(leftIterator.wP76G2ovW(), rightIterator.wP76G2ovW()));
+                    openingPairs.Add(new SyncPair(leftIterator.Current, rightIterator.Current));
             }
 
-            leftIterator = host.fnpU0kU6C.c1K8dShIZ();
-            while (leftIterator.wP76G2ovW() != null)
+            leftIterator = host.BaseRefModel.GetOpeningIterator();
+            while (leftIterator.Current != null)
             {
-                PairMatcher matcher = new PairMatcher(openingPairs, leftIterator.wP76G2ovW().GetUniqueId());
-                bool eredmeny = matcher.ExistsOnLeft();
-                if (!eredmeny)
-                    openingPairs.Add(new SyncPair(leftIterator.wP76G2ovW(), null));
+                PairMatcher matcher = new PairMatcher(openingPairs, leftIterator.Current.GetUniqueId());
+                if (!matcher.ExistsOnLeft())
+                    openingPairs.Add(new SyncPair(leftIterator.Current, null));
 
-                leftIterator.JEUVuNmPQ();
+                leftIterator.MoveNext();
             }
 
-            rightIterator = host.wCwrV2hbr.c1K8dShIZ();
-            while (rightIterator.wP76G2ovW() != null)
+            rightIterator = host.TargetRefModel.GetOpeningIterator();
+            while (rightIterator.Current != null)
             {
-                PairMatcher matcher = new PairMatcher(openingPairs, rightIterator.wP76G2ovW().GetUniqueId());
-                bool eredmeny = matcher.ExistsOnRight();
-                if (!eredmeny)
-                    openingPairs.Add(new SyncPair(null, rightIterator.wP76G2ovW()));
+                PairMatcher matcher = new PairMatcher(openingPairs, rightIterator.Current.GetUniqueId());
+                if (!matcher.ExistsOnRight())
+                    openingPairs.Add(new SyncPair(null, rightIterator.Current));
 
-                rightIterator.JEUVuNmPQ();
+                rightIterator.MoveNext();
             }
 
             return true;
@@ -206,39 +202,37 @@ namespace SyncPlanning
         /// </summary>
         private void MatchElements()
         {
-            ReferenceModel.lv7UKkdgdfREBA2j2t leftIterator = null;
-            ReferenceModel.lv7UKkdgdfREBA2j2t rightIterator = null;
+            ReferenceModel.ModelElementIterator leftIterator = null;
+            ReferenceModel.ModelElementIterator rightIterator = null;
 
             elementPairs.Clear();
-            foreach (SynchronizationArrayRecord o in host.eEWsrdVi3().SynArray.Elems)
+            foreach (SynchronizationArrayRecord o in host.GetCurrentLink().SynArray.Elems)
             {
-                leftIterator = host.fnpU0kU6C.jr6Eu2Ibb(o.UniqueId1);
-                rightIterator = host.wCwrV2hbr.jr6Eu2Ibb(o.UniqueId2);
+                leftIterator = host.BaseRefModel.Find(o.UniqueId1);
+                rightIterator = host.TargetRefModel.Find(o.UniqueId2);
 
                 if (leftIterator != null && rightIterator != null)
-                    elementPairs.Add(new SyncPair(leftIterator.wP76G2ovW(), rightIterator.wP76G2ovW()));
+                    elementPairs.Add(new SyncPair(leftIterator.Current, rightIterator.Current));
             }
 
-            leftIterator = host.fnpU0kU6C.gMVlnRwwV();
-            while (leftIterator.wP76G2ovW() != null)
+            leftIterator = host.BaseRefModel.GetElementIterator();
+            while (leftIterator.Current != null)
             {
-                PairMatcher matcher = new PairMatcher(elementPairs, leftIterator.wP76G2ovW().GetUniqueId());
-                bool eredmeny = matcher.ExistsOnLeft();
-                if (!eredmeny)
-                    elementPairs.Add(new SyncPair(leftIterator.wP76G2ovW(), null));
+                PairMatcher matcher = new PairMatcher(elementPairs, leftIterator.Current.GetUniqueId());
+                if (!matcher.ExistsOnLeft())
+                    elementPairs.Add(new SyncPair(leftIterator.Current, null));
 
-                leftIterator.JEUVuNmPQ();
+                leftIterator.MoveNext();
             }
 
-            rightIterator = host.wCwrV2hbr.gMVlnRwwV();
-            while (rightIterator.wP76G2ovW() != null)
+            rightIterator = host.TargetRefModel.GetElementIterator();
+            while (rightIterator.Current != null)
             {
-                PairMatcher matcher = new PairMatcher(elementPairs, rightIterator.wP76G2ovW().GetUniqueId());
-                bool eredmeny = matcher.ExistsOnRight();
-                if (!eredmeny)
-                    elementPairs.Add(new SyncPair(null, rightIterator.wP76G2ovW()));
+                PairMatcher matcher = new PairMatcher(elementPairs, rightIterator.Current.GetUniqueId());
+                if (!matcher.ExistsOnRight())
+                    elementPairs.Add(new SyncPair(null, rightIterator.Current));
 
-                rightIterator.JEUVuNmPQ();
+                rightIterator.MoveNext();
             }
         }
 
@@ -248,25 +242,25 @@ namespace SyncPlanning
         /// <returns>True in case of success, else false.</returns>
         private bool MatchGroups()
         {
-            ReferenceModel.SMWjWYwUXru9w1rrkV leftIterator = null;
-            ReferenceModel.SMWjWYwUXru9w1rrkV rightIterator = null;
+            ReferenceModel.ModelGroupIterator leftIterator = null;
+            ReferenceModel.ModelGroupIterator rightIterator = null;
 
             groupPairs.Clear();
 
             // Groups are never matched across sides: every group becomes a one-sided pair, so each
             // commit creates a counterpart for the source side's groups.
-            leftIterator = host.fnpU0kU6C.wCwrV2hbr();
-            while (leftIterator.wP76G2ovW() != null)
+            leftIterator = host.BaseRefModel.GetGroupIterator();
+            while (leftIterator.Current != null)
             {
-                groupPairs.Add(new SyncPair(leftIterator.wP76G2ovW(), null));
-                leftIterator.JEUVuNmPQ();
+                groupPairs.Add(new SyncPair(leftIterator.Current, null));
+                leftIterator.MoveNext();
             }
 
-            rightIterator = host.wCwrV2hbr.wCwrV2hbr();
-            while (rightIterator.wP76G2ovW() != null)
+            rightIterator = host.TargetRefModel.GetGroupIterator();
+            while (rightIterator.Current != null)
             {
-                groupPairs.Add(new SyncPair(null, rightIterator.wP76G2ovW()));
-                rightIterator.JEUVuNmPQ();
+                groupPairs.Add(new SyncPair(null, rightIterator.Current));
+                rightIterator.MoveNext();
             }
 
             return true;
@@ -278,26 +272,26 @@ namespace SyncPlanning
 
         internal void SetDirection(EnumSynchronizationMode enSyncMode)
         {
-            // Any mode other than eUpdateFrom maps to eEWsrdVi3.
-            SyncDirection direction = SyncDirection.eEWsrdVi3;
+            // Any mode other than eUpdateFrom maps to SynchRight.
+            SyncDirection direction = SyncDirection.SynchRight;
 
             if (enSyncMode == EnumSynchronizationMode.eUpdateFrom)
-                direction = SyncDirection.JsXhDpiWy;
+                direction = SyncDirection.SynchLeft;
 
             foreach (SyncPair pair in this.levelPairs)
             {
                 // Only level pairs with both sides present get the new direction; one-sided level
                 // pairs keep theirs, so CommitLevels can still derive it from which side is empty.
-                if (pair.H1gsEKZVs != null && pair.lMSThhyri != null)
-                    pair.uwKHcjGrc = direction;
+                if (pair.Left != null && pair.Right != null)
+                    pair.Direction = direction;
             }
             foreach (SyncPair pair in this.elementPairs)
             {
-                // The direction held before this call is saved into U7gIkdBgI, so CommitElements
-                // can tell which pairs had SyncDirection.wP76G2ovW before the user's mode was
-                // applied.
-                pair.U7gIkdBgI = pair.uwKHcjGrc;
-                pair.uwKHcjGrc = direction;
+                // The direction held before this call is saved into PreviousDirection, so
+                // CommitElements can tell which pairs had SyncDirection.NotEqual before the user's
+                // mode was applied.
+                pair.PreviousDirection = pair.Direction;
+                pair.Direction = direction;
             }
         }
 
@@ -320,7 +314,7 @@ namespace SyncPlanning
                 DirectionFilter directionFilter = filter as DirectionFilter;
                 if (directionFilter != null)
                 {
-                    directionFilter.EkXCoY53O(direction, addorDelete);
+                    directionFilter.UpdateFilter(direction, addorDelete);
                     break;
                 }
             }
@@ -336,7 +330,7 @@ namespace SyncPlanning
                 DirectionFilter directionFilter = filter as DirectionFilter;
                 if (directionFilter != null)
                 {
-                    return directionFilter.ZGx66IxsX();
+                    return directionFilter.GetDirections();
                 }
             }
 
@@ -371,58 +365,58 @@ namespace SyncPlanning
             {
                 // Pairs with no object on either side are skipped; ExportLevels can produce such
                 // pairs by clearing a side whose creation failed.
-                if (pair.H1gsEKZVs == null && pair.lMSThhyri == null)
+                if (pair.Left == null && pair.Right == null)
                     continue;
 
                 // A pair without a set direction takes the direction towards its empty side: a
                 // right-only pair flows left and a left-only pair flows right, so one-sided levels
                 // are always created.
-                if (pair.uwKHcjGrc == SyncDirection.wP76G2ovW)
+                if (pair.Direction == SyncDirection.NotEqual)
                 {
-                    if (pair.H1gsEKZVs == null)
-                        pair.uwKHcjGrc = SyncDirection.JsXhDpiWy;
-                    else if (pair.lMSThhyri == null)
-                        pair.uwKHcjGrc = SyncDirection.eEWsrdVi3;
+                    if (pair.Left == null)
+                        pair.Direction = SyncDirection.SynchLeft;
+                    else if (pair.Right == null)
+                        pair.Direction = SyncDirection.SynchRight;
                 }
-                // With direction eEWsrdVi3, the left object is the source; a pair missing its left
-                // object is handled by EkXCoY53O instead of a create.
-                if (pair.uwKHcjGrc == SyncDirection.eEWsrdVi3)
+                // With direction SynchRight, the left object is the source; a pair missing its left
+                // object is handled by MarkLeftDeleted instead of a create.
+                if (pair.Direction == SyncDirection.SynchRight)
                 {
-                    if (pair.H1gsEKZVs == null)
+                    if (pair.Left == null)
                     {
-                        pair.EkXCoY53O();
+                        pair.MarkLeftDeleted();
                     }
                     else
                     {
-                        if (pair.lMSThhyri == null)
+                        if (pair.Right == null)
                         {
-                            pair.lMSThhyri =
-                                host.wCwrV2hbr.wP76G2ovW(pair.H1gsEKZVs);
+                            pair.Right =
+                                host.TargetRefModel.CloneModelLevel(pair.Left);
                         }
                         else
                         {
-                            pair.lMSThhyri =
-                                host.wCwrV2hbr.aSKPKoLB3(pair.H1gsEKZVs, pair.lMSThhyri);
+                            pair.Right =
+                                host.TargetRefModel.CopyModelLevel(pair.Left, pair.Right);
                         }
                     }
                 }
-                else if (pair.uwKHcjGrc == SyncDirection.JsXhDpiWy)
+                else if (pair.Direction == SyncDirection.SynchLeft)
                 {
-                    if (pair.lMSThhyri == null)
+                    if (pair.Right == null)
                     {
-                        pair.ZGx66IxsX();
+                        pair.MarkRightDeleted();
                     }
                     else
                     {
-                        if (pair.H1gsEKZVs == null)
+                        if (pair.Left == null)
                         {
-                            pair.H1gsEKZVs =
-                                host.fnpU0kU6C.wP76G2ovW(pair.lMSThhyri);
+                            pair.Left =
+                                host.BaseRefModel.CloneModelLevel(pair.Right);
                         }
                         else
                         {
-                            pair.H1gsEKZVs =
-                                host.fnpU0kU6C.aSKPKoLB3(pair.lMSThhyri, pair.H1gsEKZVs);
+                            pair.Left =
+                                host.BaseRefModel.CopyModelLevel(pair.Right, pair.Left);
                         }
                     }
                 }
@@ -433,54 +427,54 @@ namespace SyncPlanning
         {
             foreach (SyncPair pair in this.openingPairs)
             {
-                if (pair.H1gsEKZVs == null && pair.lMSThhyri == null)
+                if (pair.Left == null && pair.Right == null)
                     continue;
 
-                if (pair.uwKHcjGrc == SyncDirection.wP76G2ovW)
+                if (pair.Direction == SyncDirection.NotEqual)
                 {
-                    if (pair.H1gsEKZVs == null)
-                        pair.uwKHcjGrc = SyncDirection.JsXhDpiWy;
-                    else if (pair.lMSThhyri == null)
-                        pair.uwKHcjGrc = SyncDirection.eEWsrdVi3;
+                    if (pair.Left == null)
+                        pair.Direction = SyncDirection.SynchLeft;
+                    else if (pair.Right == null)
+                        pair.Direction = SyncDirection.SynchRight;
                 }
 
-                if (pair.uwKHcjGrc == SyncDirection.eEWsrdVi3)
+                if (pair.Direction == SyncDirection.SynchRight)
                 {
-                    if (pair.H1gsEKZVs == null)
+                    if (pair.Left == null)
                     {
-                        pair.EkXCoY53O();
+                        pair.MarkLeftDeleted();
                     }
                     else
                     {
-                        if (pair.lMSThhyri == null)
+                        if (pair.Right == null)
                         {
-                            pair.lMSThhyri =
-                                host.wCwrV2hbr.JsXhDpiWy(pair.H1gsEKZVs);
+                            pair.Right =
+                                host.TargetRefModel.CloneModelOpening(pair.Left);
                         }
                         else
                         {
-                            pair.lMSThhyri =
-                                host.wCwrV2hbr.vrXHtteSX(pair.H1gsEKZVs, pair.lMSThhyri);
+                            pair.Right =
+                                host.TargetRefModel.CopyModelOpening(pair.Left, pair.Right);
                         }
                     }
                 }
-                else if (pair.uwKHcjGrc == SyncDirection.JsXhDpiWy)
+                else if (pair.Direction == SyncDirection.SynchLeft)
                 {
-                    if (pair.lMSThhyri == null)
+                    if (pair.Right == null)
                     {
-                        pair.ZGx66IxsX();
+                        pair.MarkRightDeleted();
                     }
                     else
                     {
-                        if (pair.H1gsEKZVs == null)
+                        if (pair.Left == null)
                         {
-                            pair.H1gsEKZVs =
-                                host.fnpU0kU6C.JsXhDpiWy(pair.lMSThhyri);
+                            pair.Left =
+                                host.BaseRefModel.CloneModelOpening(pair.Right);
                         }
                         else
                         {
-                            pair.H1gsEKZVs =
-                                host.fnpU0kU6C.vrXHtteSX(pair.lMSThhyri, pair.H1gsEKZVs);
+                            pair.Left =
+                                host.BaseRefModel.CopyModelOpening(pair.Right, pair.Left);
                         }
                     }
                 }
@@ -491,33 +485,33 @@ namespace SyncPlanning
         {
             foreach (SyncPair pair in this.elementPairs)
             {
-                if (pair.H1gsEKZVs == null && pair.lMSThhyri == null)
+                if (pair.Left == null && pair.Right == null)
                     continue;
 
-                if (pair.uwKHcjGrc == SyncDirection.eEWsrdVi3)
+                if (pair.Direction == SyncDirection.SynchRight)
                 {
-                    if (pair.H1gsEKZVs == null)
+                    if (pair.Left == null)
                     {
-                        pair.ZGx66IxsX();
+                        pair.MarkRightDeleted();
                     }
                     else
                     {
-                        if (pair.lMSThhyri == null)
+                        if (pair.Right == null)
                         {
-                            pair.lMSThhyri =
-                                host.wCwrV2hbr.eEWsrdVi3(pair.H1gsEKZVs);
+                            pair.Right =
+                                host.TargetRefModel.CloneModelElement(pair.Left);
                         }
                         else
                         {
                             // An existing pair on both sides is updated only when the stored
-                            // previous direction equals SyncDirection.wP76G2ovW; otherwise the
+                            // previous direction equals SyncDirection.NotEqual; otherwise the
                             // existing counterpart is kept as it is, but its level and opening
                             // references are still remapped below.
-                            if (pair.U7gIkdBgI ==
-                                SyncDirection.wP76G2ovW)
-                                pair.lMSThhyri =
-                                    host.wCwrV2hbr.eRk2q8YPC(
-                                        pair.H1gsEKZVs, pair.lMSThhyri, ref pair.ghLS4d43W);
+                            if (pair.PreviousDirection ==
+                                SyncDirection.NotEqual)
+                                pair.Right =
+                                    host.TargetRefModel.CopyModelElement(
+                                        pair.Left, pair.Right, ref pair.Differences);
                         }
 
                         // Remapping runs after the counterpart exists, so the target's level and
@@ -528,26 +522,26 @@ namespace SyncPlanning
                         RemapOpeningData(pair);
                     }
                 }
-                else if (pair.uwKHcjGrc == SyncDirection.JsXhDpiWy)
+                else if (pair.Direction == SyncDirection.SynchLeft)
                 {
-                    if (pair.lMSThhyri == null)
+                    if (pair.Right == null)
                     {
-                        pair.EkXCoY53O();
+                        pair.MarkLeftDeleted();
                     }
                     else
                     {
-                        if (pair.H1gsEKZVs == null)
+                        if (pair.Left == null)
                         {
-                            pair.H1gsEKZVs =
-                                host.fnpU0kU6C.eEWsrdVi3(pair.lMSThhyri);
+                            pair.Left =
+                                host.BaseRefModel.CloneModelElement(pair.Right);
                         }
                         else
                         {
-                            if (pair.U7gIkdBgI ==
-                                SyncDirection.wP76G2ovW)
-                                pair.H1gsEKZVs =
-                                    host.fnpU0kU6C.eRk2q8YPC(
-                                        pair.lMSThhyri, pair.H1gsEKZVs, ref pair.ghLS4d43W);
+                            if (pair.PreviousDirection ==
+                                SyncDirection.NotEqual)
+                                pair.Left =
+                                    host.BaseRefModel.CopyModelElement(
+                                        pair.Right, pair.Left, ref pair.Differences);
                         }
 
                         RemapLevelData(pair);
@@ -561,38 +555,38 @@ namespace SyncPlanning
         {
             foreach (SyncPair pair in this.groupPairs)
             {
-                if (pair.H1gsEKZVs == null && pair.lMSThhyri == null)
+                if (pair.Left == null && pair.Right == null)
                     continue;
 
-                if (pair.uwKHcjGrc == SyncDirection.eEWsrdVi3)
+                if (pair.Direction == SyncDirection.SynchRight)
                 {
-                    if (pair.H1gsEKZVs == null)
+                    if (pair.Left == null)
                     {
-                        pair.ZGx66IxsX();
+                        pair.MarkRightDeleted();
                     }
                     else
                     {
-                        if (pair.lMSThhyri == null)
+                        if (pair.Right == null)
                         {
-                            pair.lMSThhyri =
-                                host.wCwrV2hbr.fDfIYZODU(pair.H1gsEKZVs);
+                            pair.Right =
+                                host.TargetRefModel.CloneModelGroup(pair.Left);
                         }
 
                         RemapGroupElements(pair);
                     }
                 }
-                else if (pair.uwKHcjGrc == SyncDirection.JsXhDpiWy)
+                else if (pair.Direction == SyncDirection.SynchLeft)
                 {
-                    if (pair.lMSThhyri == null)
+                    if (pair.Right == null)
                     {
-                        pair.EkXCoY53O();
+                        pair.MarkLeftDeleted();
                     }
                     else
                     {
-                        if (pair.H1gsEKZVs == null)
+                        if (pair.Left == null)
                         {
-                            pair.H1gsEKZVs =
-                                host.fnpU0kU6C.fDfIYZODU(pair.lMSThhyri);
+                            pair.Left =
+                                host.BaseRefModel.CloneModelGroup(pair.Right);
                         }
 
                         RemapGroupElements(pair);
@@ -603,8 +597,8 @@ namespace SyncPlanning
 
         private void RemapLevelData(SyncPair pair)
         {
-            List<Data.DataLevel> dataList1 = pair.H1gsEKZVs.GetLevelData();
-            List<Data.DataLevel> dataList2 = pair.lMSThhyri.GetLevelData();
+            List<Data.DataLevel> dataList1 = pair.Left.GetLevelData();
+            List<Data.DataLevel> dataList2 = pair.Right.GetLevelData();
 
             // Level data is paired by position, so the remap only runs when both lists have the
             // same length; with different counts nothing is remapped and the references keep
@@ -613,9 +607,9 @@ namespace SyncPlanning
             {
                 for (int i = 0; i < dataList1.Count; i++)
                 {
-                    if (pair.uwKHcjGrc == SyncDirection.eEWsrdVi3)
+                    if (pair.Direction == SyncDirection.SynchRight)
                         RemapLevel(dataList1[i].LevelRef, dataList2[i], false);
-                    else if (pair.uwKHcjGrc == SyncDirection.JsXhDpiWy)
+                    else if (pair.Direction == SyncDirection.SynchLeft)
                         RemapLevel(dataList2[i].LevelRef, dataList1[i], true);
                 }
             }
@@ -638,16 +632,16 @@ namespace SyncPlanning
             {
                 foreach (SyncPair pair in this.levelPairs)
                 {
-                    if ((Object)pair.H1gsEKZVs == o1)
-                        return (Model.RefLevel)(Object)pair.lMSThhyri;
+                    if (pair.Left == o1)
+                        return (Model.RefLevel)pair.Right;
                 }
             }
             else
             {
                 foreach (SyncPair pair in this.levelPairs)
                 {
-                    if ((Object)pair.lMSThhyri == o1)
-                        return (Model.RefLevel)(Object)pair.H1gsEKZVs;
+                    if (pair.Right == o1)
+                        return (Model.RefLevel)pair.Left;
                 }
             }
             return null;
@@ -656,8 +650,8 @@ namespace SyncPlanning
         private void RemapOpeningData(
             SyncPair pair)
         {
-            List<Data.DataOpening> dataList1 = pair.H1gsEKZVs.GetOpeningData();
-            List<Data.DataOpening> dataList2 = pair.lMSThhyri.GetOpeningData();
+            List<Data.DataOpening> dataList1 = pair.Left.GetOpeningData();
+            List<Data.DataOpening> dataList2 = pair.Right.GetOpeningData();
 
             // Either list may be null; then nothing is remapped, and the lists must also have
             // equal counts because entries are paired by index.
@@ -667,11 +661,11 @@ namespace SyncPlanning
                 {
                     for (int i = 0; i < dataList1.Count; i++)
                     {
-                        if (pair.uwKHcjGrc ==
-                            SyncDirection.eEWsrdVi3)
+                        if (pair.Direction ==
+                            SyncDirection.SynchRight)
                             RemapOpening(dataList1[i].OpeningRef, dataList2[i]);
-                        else if (pair.uwKHcjGrc ==
-                                 SyncDirection.JsXhDpiWy)
+                        else if (pair.Direction ==
+                                 SyncDirection.SynchLeft)
                             RemapOpening(dataList2[i].OpeningRef, dataList1[i]);
                     }
                 }
@@ -691,21 +685,21 @@ namespace SyncPlanning
         {
             foreach (SyncPair pair in this.openingPairs)
             {
-                if ((Object)pair.H1gsEKZVs == o1)
-                    return (Model.RefOpening)(Object)pair.lMSThhyri;
-                if ((Object)pair.lMSThhyri == o1)
-                    return (Model.RefOpening)(Object)pair.H1gsEKZVs;
+                if (pair.Left == o1)
+                    return (Model.RefOpening)pair.Right;
+                if (pair.Right == o1)
+                    return (Model.RefOpening)pair.Left;
             }
             return null;
         }
 
         private void RemapGroupElements(SyncPair pair)
         {
-            if (pair.uwKHcjGrc == SyncDirection.eEWsrdVi3)
+            if (pair.Direction == SyncDirection.SynchRight)
             {
-                if (pair.lMSThhyri != null)
+                if (pair.Right != null)
                 {
-                    Model.RefGroup refGroup = (Model.RefGroup)(Object)pair.lMSThhyri;
+                    Model.RefGroup refGroup = (Model.RefGroup)pair.Right;
                     // Every slot is replaced, including with null when the member element has no
                     // pair, so a group member that was not synchronized leaves an empty reference
                     // in that slot.
@@ -718,11 +712,11 @@ namespace SyncPlanning
                     }
                 }
             }
-            else if (pair.uwKHcjGrc == SyncDirection.JsXhDpiWy)
+            else if (pair.Direction == SyncDirection.SynchLeft)
             {
-                if (pair.H1gsEKZVs != null)
+                if (pair.Left != null)
                 {
-                    Model.RefGroup refGroup = (Model.RefGroup)(Object)pair.H1gsEKZVs;
+                    Model.RefGroup refGroup = (Model.RefGroup)pair.Left;
                     for (int i = 0; i < refGroup.GroupSize(); i++)
                     {
                         Model.RefElementBase refElementBase =
@@ -740,16 +734,16 @@ namespace SyncPlanning
             {
                 foreach (SyncPair pair in this.elementPairs)
                 {
-                    if ((Object)pair.H1gsEKZVs == o1)
-                        return (Model.RefElementBase)(Object)pair.lMSThhyri;
+                    if (pair.Left == o1)
+                        return (Model.RefElementBase)pair.Right;
                 }
             }
             else
             {
                 foreach (SyncPair pair in this.elementPairs)
                 {
-                    if ((Object)pair.lMSThhyri == o1)
-                        return (Model.RefElementBase)(Object)pair.H1gsEKZVs;
+                    if (pair.Right == o1)
+                        return (Model.RefElementBase)pair.Left;
                 }
             }
             return null;
@@ -773,9 +767,9 @@ namespace SyncPlanning
             // next run instead of creating them once more.
             foreach (SyncPair pair in this.openingPairs)
             {
-                if (pair.H1gsEKZVs != null && pair.lMSThhyri != null &&
-                    pair.H1gsEKZVs.GetUniqueId() != null && pair.lMSThhyri.GetUniqueId() != null)
-                    synchronizationArray.Openings.Add(new SynchronizationArrayRecord(pair.H1gsEKZVs.GetUniqueId(), pair.lMSThhyri.GetUniqueId()));
+                if (pair.Left != null && pair.Right != null &&
+                    pair.Left.GetUniqueId() != null && pair.Right.GetUniqueId() != null)
+                    synchronizationArray.Openings.Add(new SynchronizationArrayRecord(pair.Left.GetUniqueId(), pair.Right.GetUniqueId()));
             }
         }
 
@@ -783,45 +777,45 @@ namespace SyncPlanning
         {
             foreach (SyncPair pair in levelPairs)
             {
-                if (pair.uwKHcjGrc ==
-                    SyncDirection.JsXhDpiWy)
+                if (pair.Direction ==
+                    SyncDirection.SynchLeft)
                 {
                     // After a left-bound transfer the left object decides the outcome: success
-                    // marks the pair xGNCoFBPC, failure marks it fDfIYZODU.
-                    if (pair.H1gsEKZVs.UpdateSucceded())
-                        pair.uwKHcjGrc = SyncDirection.xGNCoFBPC;
+                    // marks the pair Equal, failure marks it ErrorLeft.
+                    if (pair.Left.UpdateSucceded())
+                        pair.Direction = SyncDirection.Equal;
                     else
                     {
                         // A left object whose creation failed is removed from the pair so no
                         // identifier of it is stored.
-                        if (pair.H1gsEKZVs.CreationFailed)
-                            pair.H1gsEKZVs = null;
+                        if (pair.Left.CreationFailed)
+                            pair.Left = null;
 
-                        pair.uwKHcjGrc = SyncDirection.fDfIYZODU;
+                        pair.Direction = SyncDirection.ErrorLeft;
                     }
                 }
-                else if (pair.uwKHcjGrc ==
-                         SyncDirection.eEWsrdVi3)
+                else if (pair.Direction ==
+                         SyncDirection.SynchRight)
                 {
-                    if (pair.lMSThhyri.UpdateSucceded())
-                        pair.uwKHcjGrc = SyncDirection.xGNCoFBPC;
+                    if (pair.Right.UpdateSucceded())
+                        pair.Direction = SyncDirection.Equal;
                     else
                     {
-                        if (pair.lMSThhyri.CreationFailed)
-                            pair.lMSThhyri = null;
+                        if (pair.Right.CreationFailed)
+                            pair.Right = null;
 
-                        pair.uwKHcjGrc = SyncDirection.aSKPKoLB3;
+                        pair.Direction = SyncDirection.ErrorRight;
                     }
                 }
 
                 UniqueId uniqueId1 = null;
                 UniqueId uniqueId2 = null;
 
-                if (pair.H1gsEKZVs != null)
-                    uniqueId1 = pair.H1gsEKZVs.GetUniqueId();
+                if (pair.Left != null)
+                    uniqueId1 = pair.Left.GetUniqueId();
 
-                if (pair.lMSThhyri != null)
-                    uniqueId2 = pair.lMSThhyri.GetUniqueId();
+                if (pair.Right != null)
+                    uniqueId2 = pair.Right.GetUniqueId();
 
                 // Only pairs holding both sides are recorded; these records are what MatchLevels
                 // resolves on the next run.
@@ -834,42 +828,42 @@ namespace SyncPlanning
         {
             foreach (SyncPair pair in this.elementPairs)
             {
-                if (pair.uwKHcjGrc == SyncDirection.JsXhDpiWy)
+                if (pair.Direction == SyncDirection.SynchLeft)
                 {
-                    if (pair.H1gsEKZVs.UpdateSucceded())
+                    if (pair.Left.UpdateSucceded())
                     {
-                        pair.uwKHcjGrc = SyncDirection.xGNCoFBPC;
+                        pair.Direction = SyncDirection.Equal;
                     }
                     else
                     {
-                        if (pair.H1gsEKZVs.CreationFailed)
-                            pair.H1gsEKZVs = null;
+                        if (pair.Left.CreationFailed)
+                            pair.Left = null;
 
-                        pair.uwKHcjGrc = SyncDirection.fDfIYZODU;
+                        pair.Direction = SyncDirection.ErrorLeft;
                     }
                 }
-                else if (pair.uwKHcjGrc ==
-                         SyncDirection.eEWsrdVi3)
+                else if (pair.Direction ==
+                         SyncDirection.SynchRight)
                 {
-                    if (pair.lMSThhyri.UpdateSucceded())
-                        pair.uwKHcjGrc = SyncDirection.xGNCoFBPC;
+                    if (pair.Right.UpdateSucceded())
+                        pair.Direction = SyncDirection.Equal;
                     else
                     {
-                        if (pair.lMSThhyri.CreationFailed)
-                            pair.lMSThhyri = null;
+                        if (pair.Right.CreationFailed)
+                            pair.Right = null;
 
-                        pair.uwKHcjGrc = SyncDirection.aSKPKoLB3;
+                        pair.Direction = SyncDirection.ErrorRight;
                     }
                 }
 
                 UniqueId uniqueId1 = null;
                 UniqueId uniqueId2 = null;
 
-                if (pair.H1gsEKZVs != null)
-                    uniqueId1 = pair.H1gsEKZVs.GetUniqueId();
+                if (pair.Left != null)
+                    uniqueId1 = pair.Left.GetUniqueId();
 
-                if (pair.lMSThhyri != null)
-                    uniqueId2 = pair.lMSThhyri.GetUniqueId();
+                if (pair.Right != null)
+                    uniqueId2 = pair.Right.GetUniqueId();
 
                 // As with levels, one-sided or failed element pairs are not stored and will be
                 // matched again as new objects next time.
@@ -926,11 +920,11 @@ namespace SyncPlanning
 
             private bool MatchesLeft(SyncPair pair)
             {
-                if (pair.H1gsEKZVs != null)
+                if (pair.Left != null)
                 {
                     // Objects without an identifier never match.
-                    if (pair.H1gsEKZVs.GetUniqueId() != null)
-                        if (pair.H1gsEKZVs.GetUniqueId().IsEqual(this.uniqueId))
+                    if (pair.Left.GetUniqueId() != null)
+                        if (pair.Left.GetUniqueId().IsEqual(this.uniqueId))
                             return true;
                 }
 
@@ -939,10 +933,10 @@ namespace SyncPlanning
 
             private bool MatchesRight(SyncPair pair)
             {
-                if (pair.lMSThhyri != null)
+                if (pair.Right != null)
                 {
-                    if (pair.lMSThhyri.GetUniqueId() != null)
-                        if (pair.lMSThhyri.GetUniqueId().IsEqual(this.uniqueId))
+                    if (pair.Right.GetUniqueId() != null)
+                        if (pair.Right.GetUniqueId().IsEqual(this.uniqueId))
                             return true;
                 }
 
