@@ -37,42 +37,42 @@ namespace ModelSynchronization
 
         /// <summary>
         /// Only the reference model for the configured mode is refreshed. Any other mode skips the
-        /// refresh but still applies the link data and reloads the links.
+        /// refresh but still applies the link data and saves the link.
         /// </summary>
-        internal void Synchronize(IWin32Window i, SyncUpdateInfo k)
+        internal void Synchronize(IWin32Window parent, SyncUpdateInfo progress)
         {
-            Synchronizer.YQOkZc54w();
+            Synchronizer.Synchronize();
 
-            if (synchronizationSetup.gp == REX.ModelSynch.EnumSynchronizationMode.eUpdateFrom)
+            if (synchronizationSetup.SynchMode == REX.ModelSynch.EnumSynchronizationMode.eUpdateFrom)
             {
-                ModuleManager.qLIcwVxPf().UpdateRefModel(ref UpdateFromReferenceModel, k);
+                ModuleManager.GetBaseModule().UpdateRefModel(ref UpdateFromReferenceModel, progress);
             }        
-            else if (synchronizationSetup.gp == REX.ModelSynch.EnumSynchronizationMode.eSendTo)
+            else if (synchronizationSetup.SynchMode == REX.ModelSynch.EnumSynchronizationMode.eSendTo)
             {
-                ModuleManager.U8npFvbt8().UpdateRefModel(ref SendToReferenceModel, k);
+                ModuleManager.GetTargetModule().UpdateRefModel(ref SendToReferenceModel, progress);
             }
 
             // This runs after the refresh, so the current link's stored data is applied to the
             // refreshed model. The array is passed by ref and may be reassigned.
-            Synchronizer.UpMJeaNUa(ref GetCurrentLink().SynArray);
-            LinkManager.LXur8oNk8();
+            Synchronizer.GetSynchronizationResult(ref GetCurrentLink().SynArray);
+            LinkManager.SaveActiveLink();
         }
 
         internal void ReloadReferenceModels()
         {
-            UpdateFromReferenceModel.NYTBX0Cly();
-            SendToReferenceModel.NYTBX0Cly();
+            UpdateFromReferenceModel.Reload();
+            SendToReferenceModel.Reload();
         }
 
         internal void CloseModules()
         {
-            ModuleManager.qLIcwVxPf().Close();
-            ModuleManager.U8npFvbt8().Close();
+            ModuleManager.GetBaseModule().Close();
+            ModuleManager.GetTargetModule().Close();
         }
         
-        internal SynLink GetCurrentLink() { return LinkManager.gf(); }
-        internal void SetCurrentLink(SynLink i) { LinkManager.J4XbKarIl(i); }
+        internal SynLink GetCurrentLink() { return LinkManager.ActiveLink; }
+        internal void SetCurrentLink(SynLink link) { LinkManager.ActiveLink = link; }
         
-        internal EnumSynchronizationMode GetSynchronizationMode() { return synchronizationSetup.gp; }
+        internal EnumSynchronizationMode GetSynchronizationMode() { return synchronizationSetup.SynchMode; }
     }
 }
