@@ -25,7 +25,7 @@ namespace REX.ModelSynch.Data
         // serialization constructor
         protected DataLayerArr(SerializationInfo info, StreamingContext ctx)
         {
-            int oops = (int)info.GetValue("DLayerArr.ver", typeof(int));
+            int ver = (int)info.GetValue("DLayerArr.ver", typeof(int));
             layersArr = (List<DataLayer>)info.GetValue("layersArr", typeof(List<DataLayer>));
         }
         public virtual void GetObjectData(SerializationInfo info, StreamingContext ctx)

@@ -31,7 +31,7 @@ namespace REX.ModelSynch.Model
         protected RefElementBase(SerializationInfo info, StreamingContext ctx)
         {
             //Assign the values to the correct variables
-            int oops = (int)info.GetValue("ElementBase.ver", typeof(int));
+            int ver = (int)info.GetValue("ElementBase.ver", typeof(int));
             UnId = (UniqueId)info.GetValue("uid", typeof(UniqueId) );
         }
         public virtual void GetObjectData(SerializationInfo info, StreamingContext ctx)
@@ -66,7 +66,7 @@ namespace REX.ModelSynch.Model
         protected RefElement(SerializationInfo info, StreamingContext ctx) : base(info, ctx)
         {
             //Assign the values to the correct variables
-            int oops = (int)info.GetValue("Element.ver", typeof(int));
+            int ver = (int)info.GetValue("Element.ver", typeof(int));
         }
         public override void GetObjectData(SerializationInfo info, StreamingContext ctx)
         {
