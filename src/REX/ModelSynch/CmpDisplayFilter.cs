@@ -102,13 +102,9 @@ namespace REX.ModelSynch
         /// <returns>Accepted change states</returns>
         internal List<EnumChangeState> GetStdFilterStateList()
         {
-            List<EnumChangeState> list = new List<EnumChangeState>();
-
             // The caller receives the filter's own list rather than a copy, so adding or removing
             // entries changes what the filter accepts.
-            list = StateList;
-
-            return list;
+            return StateList;
         }
     }
 

@@ -216,7 +216,7 @@ namespace REX.ModelSynch
 		{
 			ModelElementBase Result = null;
 			try		{ Result = famInstArr[idx]; }
-			catch (Exception e)	{ string errmes = e.Message; }
+			catch (Exception)	{ }
 			return Result;
 		}
 

@@ -76,7 +76,7 @@ namespace REX.ModelSynch
 
         public void Prepare()
         {
-            var docpaths = TargetAppProxy.GetDocumentsPaths();
+            TargetAppProxy.GetDocumentsPaths();
         }
 
         public void SetBaseApplicationObject(IAppProxy AppProxy)
@@ -229,9 +229,8 @@ namespace REX.ModelSynch
                     }
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                string msg = e.Message;
             }
             finally
             {
@@ -267,13 +266,12 @@ namespace REX.ModelSynch
                 BaseModule.LoadRefModel(ref BaseRefModel, SynchProgress, ModuleMngr.TargetApplicationType);
 
                 // open second
-                bool bGood = false;
                 if (saveMode == false)
                 {
                     if (SynSetup.bUseFile == true)
-                        bGood = LoadModelFromFile(ref Synchronizer.TargetRefModel, parent);
+                        LoadModelFromFile(ref Synchronizer.TargetRefModel, parent);
                     else
-                        bGood = LoadModelFromTmpFile(ref Synchronizer.TargetRefModel, parent);
+                        LoadModelFromTmpFile(ref Synchronizer.TargetRefModel, parent);
                 }
             }
 
@@ -473,7 +471,7 @@ namespace REX.ModelSynch
                     ProgressRef.Position = CurrentPosition;
                 ProgressRef.Step(textStep);
             }
-            catch (Exception e) { }
+            catch (Exception) { }
         }
         public void SetStage(EnumProgressStage stage, int total)
         {

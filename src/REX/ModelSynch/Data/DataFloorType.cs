@@ -38,7 +38,7 @@ namespace REX.ModelSynch.Data
         }
 
         public DataFloorType(DataFloorType src)
-            : base((DataHostObjAttributes)src)
+            : base(src)
         {
             IsFundation = src.IsFundation;
         }

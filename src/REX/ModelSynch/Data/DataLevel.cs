@@ -83,8 +83,7 @@ namespace REX.ModelSynch.Data
         {
             if (LevelRef != null)
             {
-                RefLevel lev = LevelRef;
-                return lev.LevelName;
+                return LevelRef.LevelName;
             }
             // Returns an empty string when no level is assigned.
             return "";

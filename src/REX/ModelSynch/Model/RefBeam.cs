@@ -129,12 +129,10 @@ namespace REX.ModelSynch.Model
         /// <returns>True if objects are equal, False otherwise</returns>
         public override EnumCompareResult Compare(ModelElementBase other, ref List<EnumDiff> DiffList)
         {
-            ModelElementBase clone = (ModelElementBase)other;
-
             // Only base-class differences end up in DiffList; beam fields such as offsets,
             // extensions and rotation are not compared here. A DiffList that already holds entries
             // makes the result Different.
-            base.Compare(clone, ref DiffList);
+            base.Compare(other, ref DiffList);
             return (DiffList.Count == 0) ? EnumCompareResult.eCmpResEqual : EnumCompareResult.eCmpResDifferent;
         }
         /// <summary>

@@ -102,8 +102,7 @@ namespace REX.ModelSynch.Model
         /// </summary>
         public override EnumCompareResult Compare(ModelElementBase other, ref List<EnumDiff> DiffList)
         {
-            ModelElementBase otherb = other;
-            base.Compare(otherb, ref DiffList);
+            base.Compare(other, ref DiffList);
             return DiffList.Count == 0 ? EnumCompareResult.eCmpResEqual : EnumCompareResult.eCmpResDifferent;
         }
 

@@ -95,7 +95,7 @@ namespace REX.ModelSynch.Resources.Dialogs
 
 
             // The returned result is not checked; the grid is reloaded whatever Compare returns.
-            bool result = ComparerRef.Compare();
+            ComparerRef.Compare();
 
             ReloadBindingSrc();
 
