@@ -660,16 +660,16 @@ namespace REX.ModelSynch
         }
 
         /// <summary>
-        /// Despite its parameter name, this maps one group member element through the element
-        /// pairs. The flag picks the direction in the same way as GetMappedLevel.
+        /// Maps one group member element through the element pairs. The flag picks the direction
+        /// in the same way as GetMappedLevel.
         /// </summary>
-        private REX.ModelSynch.Model.RefElementBase GetMappedGroupElem(Object group, bool bUpdateBaseModel)
+        private REX.ModelSynch.Model.RefElementBase GetMappedGroupElem(Object element, bool bUpdateBaseModel)
         {
             if (bUpdateBaseModel == false)
             {
                 foreach (CmpItemPair pair in ElemPairList)
                 {
-                    if (pair.ElemRef1 == group)
+                    if (pair.ElemRef1 == element)
                         return pair.ElemRef2 as REX.ModelSynch.Model.RefElementBase;
                 }
             }
@@ -677,7 +677,7 @@ namespace REX.ModelSynch
             {
                 foreach (CmpItemPair pair in ElemPairList)
                 {
-                    if (pair.ElemRef2 == group)
+                    if (pair.ElemRef2 == element)
                         return pair.ElemRef1 as REX.ModelSynch.Model.RefElementBase;
                 }
             }
