@@ -117,9 +117,9 @@ namespace SynchronizationSetupUI
       }
       #endregion
 
-      #region Event: SynchronizationSetupForm_Help
+      #region Event: OnLinkHelp
       /// <summary>
-      /// Event: SynchronizationSetupForm_Help
+      /// Event: OnLinkHelp
       /// </summary>
       private void OnLinkHelp(object sender, LinkLabelLinkClickedEventArgs e)
       {
@@ -129,9 +129,9 @@ namespace SynchronizationSetupUI
       }
       #endregion
 
-      #region Event: SynchronizationSetupForm_About
+      #region Event: OnLinkAbout
       /// <summary>
-      /// Event: SynchronizationSetupForm_About
+      /// Event: OnLinkAbout
       /// </summary>
       private void OnLinkAbout(object sender, LinkLabelLinkClickedEventArgs e)
       {
