@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using REX.Geometry;
+using REX.Common.Geometry;
 
 namespace ModelComparison
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using REX.ModelSynch;
-using REX.Geometry;
+using REX.Common.Geometry;
 using Autodesk.REX.Framework;
 using Model = REX.ModelSynch.Model;
 using Data = REX.ModelSynch.Data;
