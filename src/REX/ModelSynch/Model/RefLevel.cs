@@ -77,7 +77,7 @@ namespace REX.ModelSynch.Model
              RefLevel om = other as RefLevel;
              if (om == null) return EnumCompareResult.eCmpResDifferent;
 
-            base.Compare((ModelElementBase)om, ref DiffList);
+            base.Compare(om, ref DiffList);
 
             if (m_LevelElevation.Compare(om.m_LevelElevation) == EnumCompareResult.eCmpResDifferent)
             {
